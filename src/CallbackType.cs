@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Selects whether a finished video grants a reward or a relive.
+/// </summary>
+public enum CallbackType
+{
+    RewardCallback = 0,
+    ReliveCallBack = 1
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Takes no arguments, so the handler receives no purchase details.
+/// </summary>
+public delegate void RemoveAdSuccess();
