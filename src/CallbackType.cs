@@ -5,6 +5,6 @@ using UnityEngine;
 /// </summary>
 public enum CallbackType
 {
-    RewardCallback = 0,
+    RewardCallBack = 0,
     ReliveCallBack = 1
 }
