@@ -7,5 +7,7 @@ public static class Game
     public static void Register()
     {
         Host.Scenes["Main"] = MainScene.Build;
+        Host.Scenes["GameOn"] = GameOnScene.Build;
+        Levels.Register();
     }
 }

@@ -77,7 +77,11 @@ public static class Program
                 Console.WriteLine(words[1] + " = " + (PlayerPrefs.HasKey(words[1]) ? Prefs(words[1]) : "(none)"));
                 break;
             case "show":
-                Console.Write(Show(words.Length > 1 ? Find(words, 1) : null));
+                GameObject root = words.Length > 1 ? Find(words, 1) : null;
+                if (root != null || words.Length == 1)
+                {
+                    Console.Write(Show(root));
+                }
                 break;
             default:
                 Console.WriteLine("unknown command: " + words[0]);
@@ -154,6 +158,8 @@ public static class Program
         if (audio != null) text.Append(" clip=").Append(audio.clip == null ? "none" : audio.clip.name).Append(" mute=").Append(audio.mute).Append(" playing=").Append(audio.isPlaying);
         Animator animator = t.GetComponent<Animator>();
         if (animator != null) text.Append(" controller=").Append(animator.runtimeAnimatorController == null ? "none" : animator.runtimeAnimatorController.name);
+        Camera camera = t.GetComponent<Camera>();
+        if (camera != null) text.Append(" size=").Append(camera.orthographicSize.ToString("0.##", CultureInfo.InvariantCulture));
         text.AppendLine();
         for (int i = 0; i < t.childCount; i++)
         {

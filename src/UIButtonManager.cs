@@ -447,9 +447,9 @@ public class UIButtonManager : MonoBehaviour
         GameStartUI.SetActive(false);
         CharacterUI.SetActive(true);
         CharacterBtnScrollRect characterbtnscrollrect = CharacterUI.transform.GetChild(1).GetChild(0).GetComponent<CharacterBtnScrollRect>();
-        // Eight characters per page, keyed on the saved number minus 1; for example 9 gives page
-        // 1. Only page dots 0 to 2 are updated.
-        characterbtnscrollrect.curPageIndex = (PlayerPrefs.GetInt("lastChosenCharacterNum") - 1) / 8;
+        // Eight characters per page; for example 9 gives page 1. Only page dots 0 to 2 are
+        // updated.
+        characterbtnscrollrect.curPageIndex = PlayerPrefs.GetInt("lastChosenCharacterNum") / 8;
         for (int i = 0; i < 3; i++)
         {
             if (i == characterbtnscrollrect.curPageIndex)
@@ -461,7 +461,7 @@ public class UIButtonManager : MonoBehaviour
                 characterbtnscrollrect.spots.transform.GetChild(i).gameObject.GetComponent<Image>().color = new Color(1.0f, 1.0f, 1.0f, 0.4f);
             }
         }
-        characterbtnscrollrect.curPageIndex = (PlayerPrefs.GetInt("lastChosenCharacterNum") - 1) / 8;
+        characterbtnscrollrect.curPageIndex = PlayerPrefs.GetInt("lastChosenCharacterNum") / 8;
         // pageArray is only valid after the scroll rect has started; before that the scroll rect
         // places itself.
         if (CharacterBtnScrollRect.isStarted)

@@ -1,6 +1,7 @@
 // Test helpers: every test starts from Host.Reset() and a fresh process's static state, with the
 // game's scenes and levels registered, then plays through the host as a player would.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
@@ -20,9 +21,13 @@ public abstract class Play
         Game.Register();
     }
 
-    /// <summary>The game's own static state (global namespace), as a new process has it.</summary>
-    static void ResetStatics()
+    /// <summary>The game's own static fields (global namespace) as a new process has them, read once
+    /// before any test runs: .NET runs a type initializer only once, even when invoked again.</summary>
+    static readonly Dictionary<FieldInfo, object> initialStatics = ReadStatics();
+
+    static Dictionary<FieldInfo, object> ReadStatics()
     {
+        var values = new Dictionary<FieldInfo, object>();
         foreach (Type type in typeof(GlobalValue).Assembly.GetTypes())
         {
             if (type.Namespace != null || type.IsGenericTypeDefinition || type.IsEnum)
@@ -33,10 +38,19 @@ public abstract class Play
             {
                 if (!field.IsInitOnly && !field.IsLiteral)
                 {
-                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                    values[field] = field.GetValue(null);
                 }
             }
-            type.TypeInitializer?.Invoke(null, null);
+        }
+        return values;
+    }
+
+    /// <summary>The game's own static state, as a new process has it (arrays copied afresh).</summary>
+    static void ResetStatics()
+    {
+        foreach (KeyValuePair<FieldInfo, object> entry in initialStatics)
+        {
+            entry.Key.SetValue(null, entry.Value is Array array ? array.Clone() : entry.Value);
         }
     }
 

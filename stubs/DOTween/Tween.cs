@@ -72,7 +72,7 @@ namespace DG.Tweening
             catch (Exception e)
             {
                 DOTween.Remove(this);
-                UnityEngine.Debug.LogError(e.ToString());
+                Logged(e);
                 return false;
             }
         }
@@ -82,7 +82,14 @@ namespace DG.Tweening
         {
             if (cb == null) return;
             try { cb(); }
-            catch (Exception e) { UnityEngine.Debug.LogError(e.ToString()); }
+            catch (Exception e) { Logged(e); }
+        }
+
+        // Kept for tests in Host.Errors, as the engine keeps a script's exception.
+        static void Logged(Exception e)
+        {
+            UnityEngine.Host.Errors.Add(e.ToString());
+            UnityEngine.Debug.LogError(e.ToString());
         }
 
         // Exact end value at t >= 1.
