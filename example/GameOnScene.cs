@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static Widgets;
 
 public static class GameOnScene
 {
@@ -144,83 +145,18 @@ public static class GameOnScene
         Levels.Equip(level);
     }
 
-    /// <summary>CharacterUI as in Main: child 1 is a CanvasGroup panel whose child 0 is the scroll
-    /// rect of 20 slots on three pages; the gift screen is child 2.</summary>
+    /// <summary>CharacterUI as in Main, with GameOn's handlers.</summary>
     static void BuildCharacterUI(Transform canvas, GameOnUIButtonmanager manager)
     {
-        GameObject ui = Ui("CharacterUI", canvas, 0, 0);
-        Ui("CharacterBg", ui.transform, 0, 0).AddComponent<Image>();
-        GameObject panel = Ui("CharacterPanel", ui.transform, 0, 0);
-        panel.AddComponent<CanvasGroup>();
-        GameObject view = Ui("CharacterScrollView", panel.transform, 0, 0);
-        view.AddComponent<ScrollRect>();
-        CharacterBtnScrollRect scroll = view.AddComponent<CharacterBtnScrollRect>();
-        for (int page = 0; page < 3; page++)
-        {
-            Ui("CharacterPage" + page, view.transform, 0, 0);
-        }
-        for (int k = 0; k < 20; k++)
-        {
-            // A slot: the unlocked character (button, picture, chosen marker), then its lock.
-            int j = k % 8;
-            GameObject slot = Ui("CharacterSlot" + k, view.transform.GetChild(k / 8), -120 + 180 * (j % 4), 110 - 220 * (j / 4));
-            GameObject unlocked = Ui("Unlocked", slot.transform, 0, 0);
-            Btn("CharacterBtn" + k, unlocked.transform, 0, 0, null).tag = "CharacterItemBtn";
-            Ui("CharacterPic", unlocked.transform, 0, 0).AddComponent<Image>().tag = "CharacterItem";
-            Ui("ChosenMark", unlocked.transform, 0, -70).SetActive(false);
-            unlocked.SetActive(false);
-            Button gift = Btn("LockGiftBtn" + k, Ui("Locked", slot.transform, 0, 0).transform, 0, 0, null);
-            gift.tag = "LockGiftItemBtn";
-            gift.interactable = false;
-            Ui("GiftImage", Ui("GiftIcon", gift.transform, 0, 10).transform, 0, 0).AddComponent<Image>();
-            Label("LevelText", Ui("LevelLabel", gift.transform, 0, -60).transform, "", 0, 0);
-        }
-        scroll.MainCharacterPic = Ui("MainCharacterPic", panel.transform, -400, 0);
-        scroll.MainCharacterPic.AddComponent<Image>();
-        scroll.MainCharacterPic.AddComponent<Animator>();
-        scroll.MainCharacterPic.transform.localScale = Vector3.one * 0.75f;
-        scroll.spots = Ui("Spots", panel.transform, 150, -270);
-        for (int i = 0; i < 3; i++)
-        {
-            Ui("Spot" + i, scroll.spots.transform, -40 + 40 * i, 0).AddComponent<Image>();
-        }
-        scroll.PreviousPageBtn = Btn("PreviousPageBtn", panel.transform, -220, 0, scroll.ClickPreviousPageBtn).gameObject;
-        scroll.NextPageBtn = Btn("NextPageBtn", panel.transform, 520, 0, scroll.ClickNextPageBtn).gameObject;
-        scroll.backbtn = Btn("BcakBtnInCharacterUI", panel.transform, -500, 260, manager.ClickBcakBtnInCharacterUI).gameObject;
-
-        scroll.giftUI = GiftScreen("GiftUI", ui.transform, "OpenGiftBtn", manager.ClickOpenGiftBtn,
-            "UseGiftBtn", manager.ClickUseGiftBtn, "CancelGiftBtn", manager.ClickCancelGiftBtn);
-        scroll.curCharacterPic = scroll.giftUI.transform.GetChild(6).gameObject;
-        manager.openBtn = scroll.giftUI.transform.GetChild(5).GetChild(0).gameObject;
-        manager.UseBtn = scroll.giftUI.transform.GetChild(5).GetChild(1).gameObject;
-        manager.gifts = new[] { scroll.giftUI.transform.GetChild(2).gameObject, scroll.giftUI.transform.GetChild(3).gameObject };
+        CharacterBtnScrollRect scroll = CharacterScreen(canvas, "BcakBtnInCharacterUI", manager.ClickBcakBtnInCharacterUI,
+            "OpenGiftBtn", manager.ClickOpenGiftBtn, "UseGiftBtn", manager.ClickUseGiftBtn, "CancelGiftBtn", manager.ClickCancelGiftBtn);
+        Transform gift = scroll.giftUI.transform;
+        manager.openBtn = gift.GetChild(5).GetChild(0).gameObject;
+        manager.UseBtn = gift.GetChild(5).GetChild(1).gameObject;
+        manager.gifts = new[] { gift.GetChild(2).gameObject, gift.GetChild(3).gameObject };
         manager.movingImage = Host.Asset(() => new GameObject("MovingImage", typeof(RectTransform), typeof(Image)));
-        manager.characterBtnScrollRectObj = view;
-        manager.CharacterUI = ui;
-        ui.SetActive(false);
-    }
-
-    /// <summary>A gift screen (inactive, scale 0): 1 light, 2-3 gifts, 5 the open, use and cancel
-    /// buttons under a CanvasGroup, 6 the unlocked character.</summary>
-    static GameObject GiftScreen(string name, Transform parent, string open, UnityAction onOpen, string use, UnityAction onUse, string cancel, UnityAction onCancel)
-    {
-        GameObject giftUI = Ui(name, parent, 0, 0);
-        giftUI.AddComponent<Image>();
-        giftUI.AddComponent<Animator>().runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load("Animations/AnimationController/Gift1", typeof(RuntimeAnimatorController));
-        giftUI.transform.localScale = Vector3.zero;
-        Ui("GiftBg", giftUI.transform, 0, 0).AddComponent<Image>();
-        Ui("GiftLight", giftUI.transform, 0, 0).AddComponent<Image>().gameObject.SetActive(false);
-        Ui("Gift1", giftUI.transform, -150, 0).AddComponent<Image>();
-        Ui("Gift2", giftUI.transform, 150, 0).AddComponent<Image>();
-        Titles(Ui("GiftTitle", giftUI.transform, 0, 220).transform, "GiftTitle", "新角色", "NEW CHARACTER", 0, 0);
-        GameObject giftBtns = Ui("GiftBtns", giftUI.transform, 0, -220);
-        giftBtns.AddComponent<CanvasGroup>();
-        Btn(open, giftBtns.transform, 0, 0, onOpen);
-        Btn(use, giftBtns.transform, -120, 0, onUse).gameObject.SetActive(false);
-        Btn(cancel, giftBtns.transform, 120, 0, onCancel);
-        Ui("CurCharacterPic", giftUI.transform, 0, 30).AddComponent<Image>().transform.localScale = Vector3.zero;
-        giftUI.SetActive(false);
-        return giftUI;
+        manager.characterBtnScrollRectObj = scroll.gameObject;
+        manager.CharacterUI = scroll.transform.parent.parent.gameObject;
     }
 
     /// <summary>Background colours for levels 1..101: one, two or three colours in turn (101 has one).</summary>
@@ -263,46 +199,5 @@ public static class GameOnScene
         trigger.onPressEixt.AddListener(exit);
         trigger.enabled = false;
         return go;
-    }
-
-    static GameObject Plain(string name, Transform parent)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    static GameObject Ui(string name, Transform parent, float x, float y)
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = new Vector3(x, y, 0);
-        return go;
-    }
-
-    static Button Btn(string name, Transform parent, float x, float y, UnityAction onClick)
-    {
-        GameObject go = Ui(name, parent, x, y);
-        go.AddComponent<Image>();
-        Button button = go.AddComponent<Button>();
-        if (onClick != null)
-        {
-            button.onClick.AddListener(onClick);
-        }
-        return button;
-    }
-
-    static Text Label(string name, Transform parent, string text, float x, float y)
-    {
-        Text label = Ui(name, parent, x, y).AddComponent<Text>();
-        label.text = text;
-        return label;
-    }
-
-    /// <summary>A Chinese and an English text for LanguageManager to choose between.</summary>
-    static void Titles(Transform parent, string name, string chinese, string english, float x, float y)
-    {
-        Label(name + "Ch", parent, chinese, x, y).tag = "Chinese";
-        Label(name + "En", parent, english, x, y).tag = "English";
     }
 }

@@ -6,6 +6,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static Widgets;
 
 public static class MainScene
 {
@@ -149,113 +150,14 @@ public static class MainScene
 
     static void BuildCharacters(Transform canvas, UIButtonManager manager)
     {
-        GameObject ui = Ui("CharacterUI", canvas, 0, 0);
-        Ui("CharacterBg", ui.transform, 0, 0).AddComponent<Image>();
-        GameObject panel = Ui("CharacterPanel", ui.transform, 0, 0);
-        panel.AddComponent<CanvasGroup>();
-        GameObject view = Ui("CharacterScrollView", panel.transform, 0, 0);
-        view.AddComponent<ScrollRect>();
-        CharacterBtnScrollRect scroll = view.AddComponent<CharacterBtnScrollRect>();
-        // Twenty slots, eight a page. A slot holds the unlocked character (button, picture, chosen
-        // marker) and the locked gift button; the scripts walk these children by index.
-        for (int page = 0; page < 3; page++)
-        {
-            Ui("CharacterPage" + page, view.transform, 0, 0);
-        }
-        for (int k = 0; k < 20; k++)
-        {
-            int j = k % 8;
-            GameObject slot = Ui("CharacterSlot" + k, view.transform.GetChild(k / 8), -120 + 180 * (j % 4), 110 - 220 * (j / 4));
-            GameObject unlocked = Ui("Unlocked", slot.transform, 0, 0);
-            Btn("CharacterBtn" + k, unlocked.transform, 0, 0, null).tag = "CharacterItemBtn";
-            Ui("CharacterPic", unlocked.transform, 0, 0).AddComponent<Image>().tag = "CharacterItem";
-            Ui("ChosenMark", unlocked.transform, 0, -70).AddComponent<Image>().gameObject.SetActive(false);
-            unlocked.SetActive(false);
-            GameObject locked = Ui("Locked", slot.transform, 0, 0);
-            Button gift = Btn("LockGiftBtn" + k, locked.transform, 0, 0, null);
-            gift.tag = "LockGiftItemBtn";
-            gift.interactable = false;
-            Ui("GiftImage", Ui("GiftIcon", gift.transform, 0, 10).transform, 0, 0).AddComponent<Image>();
-            Label("LevelText", Ui("LevelLabel", gift.transform, 0, -60).transform, "", 0, 0);
-        }
-        scroll.MainCharacterPic = Ui("MainCharacterPic", panel.transform, -400, 0);
-        scroll.MainCharacterPic.AddComponent<Image>();
-        scroll.MainCharacterPic.AddComponent<Animator>();
-        scroll.MainCharacterPic.transform.localScale = Vector3.one * 0.75f;
-        scroll.spots = Ui("Spots", panel.transform, 150, -270);
-        for (int i = 0; i < 3; i++)
-        {
-            Ui("Spot" + i, scroll.spots.transform, -40 + 40 * i, 0).AddComponent<Image>();
-        }
-        scroll.PreviousPageBtn = Btn("PreviousPageBtn", panel.transform, -220, 0, scroll.ClickPreviousPageBtn).gameObject;
-        scroll.NextPageBtn = Btn("NextPageBtn", panel.transform, 520, 0, scroll.ClickNextPageBtn).gameObject;
-        scroll.backbtn = Btn("BackBtnInCharacterUI", panel.transform, -500, 260, manager.ClickBackBtnInCharacterUI).gameObject;
-        Titles(panel.transform, "CharacterTitle", "选择角色", "CHARACTERS", 0, 260);
-
-        // The gift screen: child 1 shows while a gift is open, children 2 and 3 are the gifts,
-        // child 5 holds the Open, Use and Cancel buttons, child 6 the unlocked character.
-        GameObject giftUI = Ui("GiftUI", ui.transform, 0, 0);
-        giftUI.AddComponent<Image>();
-        giftUI.AddComponent<Animator>().runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load("Animations/AnimationController/Gift1", typeof(RuntimeAnimatorController));
-        giftUI.transform.localScale = Vector3.zero;
-        Ui("GiftBg", giftUI.transform, 0, 0).AddComponent<Image>();
-        Ui("GiftLight", giftUI.transform, 0, 0).AddComponent<Image>().gameObject.SetActive(false);
-        manager.gifts = new GameObject[2];
-        for (int i = 0; i < 2; i++)
-        {
-            manager.gifts[i] = Ui("Gift" + (i + 1), giftUI.transform, -150 + 300 * i, 0);
-            manager.gifts[i].AddComponent<Image>();
-        }
-        Titles(Ui("GiftTitle", giftUI.transform, 0, 220).transform, "GiftTitle", "新角色", "NEW CHARACTER", 0, 0);
-        GameObject giftBtns = Ui("GiftBtns", giftUI.transform, 0, -220);
-        giftBtns.AddComponent<CanvasGroup>();
-        manager.openBtn = Btn("OpenBtnInGiftUI", giftBtns.transform, 0, 0, manager.ClickOpenBtnInGiftUI).gameObject;
-        manager.UseBtn = Btn("UseBtnInGiftUI", giftBtns.transform, -120, 0, manager.ClickUseBtnInGiftUI).gameObject;
-        manager.UseBtn.SetActive(false);
-        Btn("CancelBtnInGiftUI", giftBtns.transform, 120, 0, manager.ClickCancelBtnInGiftUI);
-        scroll.curCharacterPic = Ui("CurCharacterPic", giftUI.transform, 0, 30);
-        scroll.curCharacterPic.AddComponent<Image>();
-        scroll.curCharacterPic.transform.localScale = Vector3.zero;
-        scroll.giftUI = giftUI;
-        giftUI.SetActive(false);
-
-        manager.characterBtnScrollRectObj = view;
-        manager.CharacterUI = ui;
-        ui.SetActive(false);
-    }
-
-    static GameObject Ui(string name, Transform parent, float x, float y)
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = new Vector3(x, y, 0);
-        return go;
-    }
-
-    static Button Btn(string name, Transform parent, float x, float y, UnityAction onClick)
-    {
-        GameObject go = Ui(name, parent, x, y);
-        go.AddComponent<Image>();
-        Button button = go.AddComponent<Button>();
-        if (onClick != null)
-        {
-            button.onClick.AddListener(onClick);
-        }
-        return button;
-    }
-
-    static Text Label(string name, Transform parent, string text, float x, float y)
-    {
-        Text label = Ui(name, parent, x, y).AddComponent<Text>();
-        label.text = text;
-        return label;
-    }
-
-    /// <summary>A Chinese and an English text for LanguageManager to choose between.</summary>
-    static void Titles(Transform parent, string name, string chinese, string english, float x, float y)
-    {
-        Label(name + "Ch", parent, chinese, x, y).tag = "Chinese";
-        Label(name + "En", parent, english, x, y).tag = "English";
+        CharacterBtnScrollRect scroll = CharacterScreen(canvas, "BackBtnInCharacterUI", manager.ClickBackBtnInCharacterUI,
+            "OpenBtnInGiftUI", manager.ClickOpenBtnInGiftUI, "UseBtnInGiftUI", manager.ClickUseBtnInGiftUI, "CancelBtnInGiftUI", manager.ClickCancelBtnInGiftUI);
+        Transform gift = scroll.giftUI.transform;
+        manager.openBtn = gift.GetChild(5).GetChild(0).gameObject;
+        manager.UseBtn = gift.GetChild(5).GetChild(1).gameObject;
+        manager.gifts = new[] { gift.GetChild(2).gameObject, gift.GetChild(3).gameObject };
+        manager.characterBtnScrollRectObj = scroll.gameObject;
+        manager.CharacterUI = scroll.transform.parent.parent.gameObject;
     }
 
     static AudioSource Source(GameObject parent, string name, AudioClip clip)

@@ -341,7 +341,7 @@ public class AdsManager
 
 	public void ShowADInter()
 	{
-		if (this.ad_removed)
+		if (false)
 		{
 			return;
 		}

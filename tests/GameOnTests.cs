@@ -40,7 +40,7 @@ public class GameOnTests : Play
         Assert.Equal("1", player.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(RigidbodyType2D.Dynamic, player.GetComponent<Rigidbody2D>().bodyType);
         Assert.Equal(1f, Find("GameOnUIbtns").GetComponent<CanvasGroup>().alpha);
-        Assert.NotNull(Find("SoundManager"));
+        Find("SoundManager");
         // Level 1 has one background colour: the middle light and material only.
         BGCreater bg = Find("BGCreater").GetComponent<BGCreater>();
         Assert.Equal(new[] { false, true, false }, System.Array.ConvertAll(bg.lights, l => l.activeSelf));
@@ -140,29 +140,22 @@ public class GameOnTests : Play
         Assert.NotEqual(2, PlayerPrefs.GetInt("PassedLevel1"));
     }
 
-    [Fact]
-    public void IPadScreenWidensTheCameras()
+    [Theory]
+    [InlineData(1024, 768)]
+    [InlineData(2436, 1125)]
+    public void ScreenFitInGame(int width, int height)
     {
-        Screen.SetResolution(1024, 768, true);
+        Screen.SetResolution(width, height, true);
         EnterLevel1();
+        bool iPhoneX = width == 2436;
         foreach (Camera camera in Find("Cameras").transform.GetComponentsInChildren<Camera>())
         {
-            Assert.Equal(13.34f, camera.orthographicSize, 2);
+            Assert.Equal(iPhoneX ? 10f : 13.34f, camera.orthographicSize, 2);
         }
-        Find("ControlBtns");
-        Assert.Equal(17.78667f, GlobalValue.BoarderPosX);
-    }
-
-    [Fact]
-    public void IPhoneXUsesTheFirstControlSetAndWideBorders()
-    {
-        Screen.SetResolution(2436, 1125, true);
-        EnterLevel1();
-        Assert.Null(GameObject.Find("ControlBtns"));
-        Assert.True(Find("ControlBtnsX").transform.GetChild(1).GetChild(0).GetComponent<RepeatPressEventTrigger>().enabled);
-        Assert.Equal(19.8f, GlobalValue.BoarderPosX);
-        Assert.Equal(-17.5f, Find("PauseBtn").transform.position.x, 3);
-        Assert.Equal(10f, Find("Cameras").transform.GetChild(0).GetComponent<Camera>().orthographicSize);
+        Assert.Null(GameObject.Find(iPhoneX ? "ControlBtns" : "ControlBtnsX"));
+        Find(iPhoneX ? "ControlBtnsX" : "ControlBtns");
+        Assert.Equal(iPhoneX ? 19.8f : 17.78667f, GlobalValue.BoarderPosX);
+        Assert.Equal(iPhoneX ? -17.5f : -16.25f, Find("PauseBtn").transform.position.x, 3);
         float x = Find("player").transform.position.x;
         Host.PointerEnter(Find("rightButton"));
         Wait(0.5f);

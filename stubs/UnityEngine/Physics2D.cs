@@ -21,7 +21,8 @@ namespace UnityEngine
             public bool trigger;
         }
 
-        // Pairs touching at the end of the previous step, a before b in creation order.
+        // Pairs touching at the end of the previous step: a before b in creation order, except that
+        // a moving body's collider comes first against a static one (it hears of the contact first).
         static List<Contact> contacts = new List<Contact>();
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
@@ -184,7 +185,8 @@ namespace UnityEngine
 
         /// <summary>Pairs that overlap or touch, with at least one non-static body, get messages
         /// on both objects: a trigger pair OnTriggerEnter2D when it starts and OnTriggerExit2D when
-        /// it ends; a solid pair OnCollisionEnter2D on its first step and OnCollisionStay2D after.</summary>
+        /// it ends; a solid pair OnCollisionEnter2D on its first step and OnCollisionStay2D after.
+        /// The object of a moving body hears first when the other one is static.</summary>
         static void SendContacts(List<Collider2D> colliders, List<Rigidbody2D> owners)
         {
             int n = colliders.Count;
@@ -202,7 +204,8 @@ namespace UnityEngine
                     if (colliders[i].gameObject == colliders[j].gameObject) continue;
                     if (mins[i].x > maxs[j].x + TouchDistance || mins[j].x > maxs[i].x + TouchDistance) continue;
                     if (mins[i].y > maxs[j].y + TouchDistance || mins[j].y > maxs[i].y + TouchDistance) continue;
-                    current.Add(new Contact { a = colliders[i], b = colliders[j], trigger = colliders[i].isTrigger || colliders[j].isTrigger });
+                    bool swap = IsStatic(owners[i]) && !IsStatic(owners[j]);
+                    current.Add(new Contact { a = colliders[swap ? j : i], b = colliders[swap ? i : j], trigger = colliders[i].isTrigger || colliders[j].isTrigger });
                 }
             }
 
@@ -236,7 +239,8 @@ namespace UnityEngine
         {
             foreach (Contact k in list)
             {
-                if (ReferenceEquals(k.a, c.a) && ReferenceEquals(k.b, c.b) && k.trigger == c.trigger) return k;
+                bool same = (ReferenceEquals(k.a, c.a) && ReferenceEquals(k.b, c.b)) || (ReferenceEquals(k.a, c.b) && ReferenceEquals(k.b, c.a));
+                if (same && k.trigger == c.trigger) return k;
             }
             return null;
         }
