@@ -341,7 +341,7 @@ public class AdsManager
 
 	public void ShowADInter()
 	{
-		if (false)
+		if (this.ad_removed)
 		{
 			return;
 		}

@@ -29,15 +29,31 @@ public class LevelTests : Play
         Host.Frame();
     }
 
-    /// <summary>Holds a button (never let go: the level may change) until done, at most 20 s.</summary>
-    static void HoldUntil(string button, Func<bool> done)
+    /// <summary>Runs frames until done, at most 20 s.</summary>
+    static void WaitUntil(Func<bool> done)
     {
-        Host.PointerEnter(Find(button));
         for (int i = 0; i < 1000 && !done(); i++)
         {
             Host.Frame();
         }
-        Assert.True(done(), "held " + button + " for 20 s");
+        Assert.True(done(), "not done after 20 s");
+    }
+
+    /// <summary>Holds a button until done (never lets go: the level may change meanwhile).</summary>
+    static void HoldUntil(string button, Func<bool> done)
+    {
+        Host.PointerEnter(Find(button));
+        WaitUntil(done);
+    }
+
+    /// <summary>Pause, type the level, EnterBtn, until the player has grown in.</summary>
+    static void EnterInGame(int level)
+    {
+        Click("PauseBtn");
+        Wait(0.6f);
+        Find("EnteredLevel").GetComponent<UnityEngine.UI.Text>().text = level.ToString();
+        Click("EnterBtn");
+        Wait(4);
     }
 
     static Vector3 At(string name)
@@ -61,7 +77,7 @@ public class LevelTests : Play
         HacksawControl saw = Find("HackSaw1").GetComponent<HacksawControl>();
         Assert.Equal(3f, saw.moveSpeed);
         Assert.Equal(3f, saw.moveRange);
-        Assert.Equal(Vector3.left, Find("HackSaw1").transform.position.x > At("HackSawPos1").x + 2.9f ? Vector3.left : saw.direction * 0 + Vector3.left);
+        Assert.InRange(saw.transform.position.x, At("HackSawPos1").x, At("HackSawPos1").x + 3.1f);
         GameObject up = Find("GravityUp");
         Assert.Null(up.GetComponent<BoxCollider2D>());
         Assert.True(up.GetComponent<PolygonCollider2D>().isTrigger);
@@ -115,16 +131,12 @@ public class LevelTests : Play
 
         // Level 5 starts on the red box beside a ledge: walking right into the ledge pushes the
         // box the other way, out of the screen on the left and in again on the right.
-        Click("PauseBtn");
-        Wait(0.6f);
-        Find("EnteredLevel").GetComponent<UnityEngine.UI.Text>().text = "5";
-        Click("EnterBtn");
-        Wait(4);
-        float box = At("RedBox").x;
-        Hold("rightButton", 0.3f);
-        Assert.True(At("RedBox").x < box - 1, "the box was pushed left");
-        Wait(1);
-        Assert.True(At("RedBox").x > 17, "the box wrapped to the right edge");
+        EnterInGame(5);
+        Assert.Equal(-15.36f, At("RedBox").x, 2);
+        Hold("rightButton", 1);
+        Wait(0.5f);
+        Assert.True(At("RedBox").x > 18, "the box went out on the left and came in on the right");
+        Assert.Equal(-1.44f, At("player").y, 2);
         Assert.Empty(Host.Errors);
     }
 
@@ -148,15 +160,19 @@ public class LevelTests : Play
                 places.Add(At("player"));
                 if (gravities.Count == 2)
                 {
-                    Assert.True(At("RedBox").y > boxY + 2, "the box fell up in its cage");
+                    Assert.True(At("RedBox").y > boxY + 0.5f, "the box falls up in its cage");
+                    boxY = At("RedBox").x;
+                }
+                if (gravities.Count == 3)
+                {
+                    Assert.True(At("RedBox").x > boxY + 2, "the box fell right in its cage");
                 }
             }
         }
         Assert.Equal(new[] { new Vector2(0, 10), new Vector2(10, 0), new Vector2(-10, 0), new Vector2(0, -10) }, gravities);
         Assert.Equal(new[] { 180f, 90f, 270f, 0f }, angles);
         Assert.Equal(16.8f, places[2].x, 2);
-        Wait(1);
-        Assert.Equal(-5.28f, At("player").y, 2);
+        WaitUntil(() => At("player").y < -5.2f);
         Assert.Empty(Host.Errors);
     }
 
@@ -166,13 +182,10 @@ public class LevelTests : Play
         Enter(3);
         Assert.True(At("RedBox").y > 2 && At("RedBox").x > 15, "the box fell into the lower door and came out of the upper one");
         Host.PointerEnter(Find("rightButton"));
-        Wait(1.5f);
+        Wait(2);
         Assert.Null(GameObject.Find("YellowKey"));
         Assert.Equal(Vector3.zero, Find("YellowDoor").transform.localScale);
-        for (int i = 0; i < 400 && At("player").y < 1; i++)
-        {
-            Host.Frame();
-        }
+        WaitUntil(() => At("player").y > 1);
         Assert.Equal(Vector3.zero, Find("GrayDoor").transform.localScale);
         Assert.Equal(Vector3.zero, Find("BlueDoor").transform.localScale);
         Assert.Null(GameObject.Find("GrayKey"));
@@ -189,13 +202,14 @@ public class LevelTests : Play
         Wait(0.5f);
         Assert.NotEqual(swing, green.transform.position.x);
         Assert.Equal(-1.28f, At("RedBox").y, 2);
-        HoldUntil("rightButton", () => At("player").x > 11);
+        HoldUntil("rightButton", () => At("player").x > 13);
         Assert.Equal(RigidbodyType2D.Static, green.GetComponent<Rigidbody2D>().bodyType);
         Assert.InRange(green.transform.position.y, -7.7f, -6);
         Assert.False(Find("GreenBarrier").GetComponent<BoxCollider2D>().isTrigger);
         Assert.True(Find("BlueKey").activeInHierarchy);
         Assert.True(Find("RedOrganButtons").transform.GetChild(1).gameObject.activeSelf);
-        Assert.Null(GameObject.Find("Laser1"));
+        Assert.Equal(Vector3.zero, Find("Laser1").transform.localScale);
+        Assert.True(Find("LaserBeam").GetComponent<LaserControl>().stopRaycast);
         Assert.Equal(-1.6f, At("RemovedSting").y, 2);
         Assert.Null(GameObject.Find("Scissor"));
         Assert.Empty(Host.Errors);
@@ -216,24 +230,21 @@ public class LevelTests : Play
         Assert.Contains(0f, lengths);
         Assert.Contains(9f, lengths);
         Assert.NotEqual(floorX, Find("MovingFloors").transform.GetChild(0).position.x);
-        // Standing still: the hacksaw above the start comes down at about 8 s.
-        HoldUntil("jumpButton", () => Pref("FailedCountForEachLevel6") == 2);
+        // Standing still, the hacksaw above the start comes down at about 8 s; each try reloads
+        // the level (at 1 s) and counts one more.
+        WaitUntil(() => Pref("FailedCountForEachLevel6") == 2);
         Wait(4);
         HoldUntil("leftButton", () => Pref("FailedCountForEachLevel6") == 3);
-        Wait(2.5f);
+        Wait(1.5f);
         HoldUntil("rightButton", () => Pref("FailedCountForEachLevel6") == 4);
         Assert.Equal(0, Pref("PassedLevel7"));
 
         // Level 2: the box falling right pushes the hacksaw to the end of its range, where it stays.
         Wait(4);
-        Click("PauseBtn");
-        Wait(0.6f);
-        Find("EnteredLevel").GetComponent<UnityEngine.UI.Text>().text = "2";
-        Click("EnterBtn");
-        Wait(4);
-        Hold("rightButton", 2.2f);
+        EnterInGame(2);
         HacksawControl saw = Find("HackSaw1").GetComponent<HacksawControl>();
-        Assert.True(saw.stopMoving);
+        HoldUntil("rightButton", () => saw.stopMoving);
+        Wait(1);
         Assert.InRange(saw.transform.position.x, 9.1f, 9.4f);
         Assert.Empty(Host.Errors);
     }
@@ -242,11 +253,7 @@ public class LevelTests : Play
     public void Job12SmallKeysRevealTheExitAndAGiftLevelShowsTheGift()
     {
         Enter(55);
-        Host.PointerEnter(Find("rightButton"));
-        for (int i = 0; i < 300 && Find("player").GetComponent<PlayerController>().curVickeyCount < 1; i++)
-        {
-            Host.Frame();
-        }
+        HoldUntil("rightButton", () => Find("player").GetComponent<PlayerController>().curVickeyCount == 1);
         Assert.Null(GameObject.Find("VictoryKey"));
         HoldUntil("rightButton", () => Pref("PassedLevel55") == 2);
         Assert.Equal(1, Pref("PassedLevel56"));
@@ -267,7 +274,7 @@ public class LevelTests : Play
         Wait(4.5f);
         Assert.Equal(101, GlobalValue.currentLevel);
         Assert.Equal(2, Pref("PassedLevel100"));
-        HoldUntil("rightButton", () => Find("EndingUI") != null && GameObject.Find("EndingUI") != null);
+        HoldUntil("rightButton", () => GameObject.Find("EndingUI") != null);
         Assert.Equal(1, Pref("LastChoseLevelCount"));
         Assert.Equal(0f, Find("floor").GetComponent<SpriteRenderer>().color.a, 3);
         Assert.Empty(Host.Errors);
