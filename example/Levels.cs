@@ -12,10 +12,10 @@ public static class Levels
 {
     const float Tile = 1.28f;
 
-    public const int Walk = 0, Gravity = 1, Doors = 2, Red = 3, Green = 4, Hazards = 5;
+    const int Walk = 0, Gravity = 1, Doors = 2, Red = 3, Green = 4, Hazards = 5;
 
     /// <summary>The layout of a level 1..100.</summary>
-    public static int Layout(int level)
+    static int Layout(int level)
     {
         return (level - 1) % 6;
     }

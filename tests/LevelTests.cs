@@ -61,6 +61,24 @@ public class LevelTests : Play
         return Find(name).transform.position;
     }
 
+    /// <summary>Jumps (press, one frame, release) and returns how high the player rose, once
+    /// it has landed where it took off.</summary>
+    static float Jump(Action press, Action release)
+    {
+        float ground = At("player").y;
+        float top = ground;
+        press();
+        Host.Frame();
+        release();
+        for (int i = 0; i < 50; i++)
+        {
+            Host.Frame();
+            top = Math.Max(top, At("player").y);
+        }
+        Assert.Equal(ground, At("player").y, 3);
+        return top - ground;
+    }
+
     static int Pref(string key)
     {
         return PlayerPrefs.GetInt(key);
@@ -115,17 +133,8 @@ public class LevelTests : Play
         Assert.InRange(walked.x - start.x, 4.5f, 5.5f);
         Wait(0.5f);
         Assert.Equal(walked, At("player"));
-        Host.PressKey(KeyCode.Space);
-        Host.Frame();
-        Host.ReleaseKey(KeyCode.Space);
-        float top = walked.y;
-        for (int i = 0; i < 50; i++)
-        {
-            Host.Frame();
-            top = Math.Max(top, At("player").y);
-        }
-        Assert.InRange(top - walked.y, 1.28f, 2.56f);
-        Assert.Equal(walked.y, At("player").y, 3);
+        Assert.InRange(Jump(() => Host.PressKey(KeyCode.Space), () => Host.ReleaseKey(KeyCode.Space)), 1.28f, 2.56f);
+        Assert.InRange(Jump(() => Host.PointerEnter(Find("jumpButton")), () => Host.PointerExit(Find("jumpButton"))), 1.28f, 2.56f);
         Hold("leftButton", 1.8f);
         Assert.True(At("player").x > 10, "the player came back in on the right");
 
@@ -278,6 +287,21 @@ public class LevelTests : Play
         Assert.Equal(1, Pref("LastChoseLevelCount"));
         Assert.Equal(0f, Find("floor").GetComponent<SpriteRenderer>().color.a, 3);
         Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void RuleLevel100WithALevelLeftGoesBackToTheMenuAtThatLevel()
+    {
+        for (int i = 1; i < 100; i++)
+        {
+            PlayerPrefs.SetInt("PassedLevel" + i, i == 37 ? 1 : 2);
+        }
+        Enter(100);
+        HoldUntil("rightButton", () => Host.ActiveScene == "Main");
+        Assert.Equal(2, Pref("PassedLevel100"));
+        Assert.Equal(0, Pref("IsEnteredTHEENDLevel"));
+        Assert.Equal(37, Pref("LastChoseLevelCount"));
+        Assert.Equal(37, GlobalValue.currentLevel);
     }
 
     [Fact]

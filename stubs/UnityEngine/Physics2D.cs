@@ -204,7 +204,7 @@ namespace UnityEngine
                     if (colliders[i].gameObject == colliders[j].gameObject) continue;
                     if (mins[i].x > maxs[j].x + TouchDistance || mins[j].x > maxs[i].x + TouchDistance) continue;
                     if (mins[i].y > maxs[j].y + TouchDistance || mins[j].y > maxs[i].y + TouchDistance) continue;
-                    bool swap = false;
+                    bool swap = IsStatic(owners[i]) && !IsStatic(owners[j]);
                     current.Add(new Contact { a = colliders[swap ? j : i], b = colliders[swap ? i : j], trigger = colliders[i].isTrigger || colliders[j].isTrigger });
                 }
             }
