@@ -48,8 +48,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, new Type[0]) { }
 
         public GameObject(string name, params Type[] components)
@@ -112,9 +110,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value) { Runtime.Send(this, methodName, value); }
-
         public static GameObject Find(string name) { return Runtime.Find(go => go.name == name); }
         public static GameObject FindGameObjectWithTag(string tag) { return Runtime.Find(go => go.tag == tag); }
     }
@@ -150,8 +145,6 @@ namespace UnityEngine
             }
             for (int i = 0; i < t.childCount; i++) Collect(t.GetChild(i), includeInactive, found);
         }
-
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
 
     public class Transform : Component

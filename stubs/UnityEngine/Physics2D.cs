@@ -54,7 +54,6 @@ namespace UnityEngine
                     nearest = t;
                     result.collider = c;
                     result.distance = t;
-                    result.point = origin + dir * t;
                 }
             }
             return result;

@@ -79,7 +79,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public float distance;
-        public Vector2 point;
 
         /// <summary>True when the ray hit something.</summary>
         public static implicit operator bool(RaycastHit2D hit) { return !ReferenceEquals(hit.collider, null); }
