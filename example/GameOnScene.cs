@@ -97,24 +97,7 @@ public static class GameOnScene
         Titles(level.endingUi.transform, "EndingText", "全部通关", "THE END", 0, 0);
         level.endingUi.SetActive(false);
 
-        GameObject videoObject = Ui("VideoAD", canvas.transform, 0, 0);
-        VideoAD video = videoObject.AddComponent<VideoAD>();
-        video.Loading = Ui("Loading", videoObject.transform, 0, 0);
-        video.Loading.AddComponent<Image>();
-        video.loadImage = Ui("LoadImage", video.Loading.transform, 0, 0).AddComponent<Image>();
-        video.Loading.SetActive(false);
-
-        GameObject buyObject = Ui("BuyUICallback", canvas.transform, 0, 0);
-        BuyUICallback buy = buyObject.AddComponent<BuyUICallback>();
-        buy.waitSeconds = 5f;
-        buy.Loading = Ui("Loading", buyObject.transform, 0, 0);
-        buy.Loading.AddComponent<Image>();
-        buy.loadImage = Ui("LoadImage", buy.Loading.transform, 0, 0).AddComponent<Image>();
-        buy.Loading.SetActive(false);
-        GameObject popUp = Ui("PopUp", buyObject.transform, 0, 0);
-        popUp.AddComponent<Image>();
-        buy.popUp = Label("PopUpText", popUp.transform, "", 0, 0);
-        popUp.SetActive(false);
+        Overlays(canvas.transform);
 
         manager.Cameras = new GameObject("Cameras");
         foreach (string name in new[] { "Main Camera", "BgCamera", "UICamera" })

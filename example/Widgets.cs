@@ -80,6 +80,29 @@ public static class Widgets
         return giftUI;
     }
 
+    /// <summary>VideoAD and BuyUICallback with their loading overlays (inactive) and the popup.</summary>
+    public static void Overlays(Transform canvas)
+    {
+        GameObject videoObject = Ui("VideoAD", canvas, 0, 0);
+        VideoAD video = videoObject.AddComponent<VideoAD>();
+        video.Loading = Ui("Loading", videoObject.transform, 0, 0);
+        video.Loading.AddComponent<Image>();
+        video.loadImage = Ui("LoadImage", video.Loading.transform, 0, 0).AddComponent<Image>();
+        video.Loading.SetActive(false);
+
+        GameObject buyObject = Ui("BuyUICallback", canvas, 0, 0);
+        BuyUICallback buy = buyObject.AddComponent<BuyUICallback>();
+        buy.waitSeconds = 5f;
+        buy.Loading = Ui("Loading", buyObject.transform, 0, 0);
+        buy.Loading.AddComponent<Image>();
+        buy.loadImage = Ui("LoadImage", buy.Loading.transform, 0, 0).AddComponent<Image>();
+        buy.Loading.SetActive(false);
+        GameObject popUp = Ui("PopUp", buyObject.transform, 0, 0);
+        popUp.AddComponent<Image>();
+        buy.popUp = Label("PopUpText", popUp.transform, "", 0, 0);
+        popUp.SetActive(false);
+    }
+
     public static GameObject Plain(string name, Transform parent)
     {
         var go = new GameObject(name);

@@ -53,16 +53,7 @@ public class GameOnTests : Play
     {
         EnterLevel1();
         Pause();
-        AudioSource[] sources = Find("SoundManager").transform.GetComponentsInChildren<AudioSource>();
-        Click("SoundOnBtn");
-        Assert.Equal(0, PlayerPrefs.GetInt("SoundStatus"));
-        Assert.All(sources, s => Assert.True(s.mute));
-        Assert.Null(GameObject.Find("SoundOnBtn"));
-        Click("SoundOffBtn");
-        Assert.Equal(1, PlayerPrefs.GetInt("SoundStatus"));
-        Assert.All(sources, s => Assert.False(s.mute));
-        Assert.Null(GameObject.Find("SoundOffBtn"));
-        Find("SoundOnBtn");
+        SoundButtonsMuteAndUnmute();
     }
 
     [Fact]

@@ -71,17 +71,7 @@ public class MenuTests : Play
     {
         Load();
         Click("SettingBtn");
-        AudioSource[] sources = Find("SoundManager").transform.GetComponentsInChildren<AudioSource>();
-        Assert.Equal(9, sources.Length);
-        Click("SoundOnBtn");
-        Assert.Equal(0, PlayerPrefs.GetInt("SoundStatus"));
-        Assert.All(sources, s => Assert.True(s.mute));
-        Assert.Null(GameObject.Find("SoundOnBtn"));
-        Click("SoundOffBtn");
-        Assert.Equal(1, PlayerPrefs.GetInt("SoundStatus"));
-        Assert.All(sources, s => Assert.False(s.mute));
-        Assert.Null(GameObject.Find("SoundOffBtn"));
-        Find("SoundOnBtn");
+        SoundButtonsMuteAndUnmute();
         Assert.Empty(Host.Errors);
     }
 

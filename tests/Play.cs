@@ -67,6 +67,22 @@ public abstract class Play
         Host.Frame();
     }
 
+    /// <summary>SoundOnBtn saves 0 and mutes every source under the SoundManager; SoundOffBtn undoes it.</summary>
+    protected static void SoundButtonsMuteAndUnmute()
+    {
+        AudioSource[] sources = Find("SoundManager").transform.GetComponentsInChildren<AudioSource>();
+        Assert.Equal(9, sources.Length);
+        Click("SoundOnBtn");
+        Assert.Equal(0, PlayerPrefs.GetInt("SoundStatus"));
+        Assert.All(sources, s => Assert.True(s.mute));
+        Assert.Null(GameObject.Find("SoundOnBtn"));
+        Click("SoundOffBtn");
+        Assert.Equal(1, PlayerPrefs.GetInt("SoundStatus"));
+        Assert.All(sources, s => Assert.False(s.mute));
+        Assert.Null(GameObject.Find("SoundOffBtn"));
+        Find("SoundOnBtn");
+    }
+
     protected static void Wait(float seconds)
     {
         Host.Run(seconds);
