@@ -29,8 +29,8 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Runtime.Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Runtime.Clone(original, parent); }
+        public static GameObject Instantiate(GameObject original) { return Runtime.Clone(original, null); }
+        public static GameObject Instantiate(GameObject original, Transform parent) { return Runtime.Clone(original, parent); }
         public static void Destroy(Object obj) { Runtime.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Runtime.Destroy(obj, t); }
         public static void DontDestroyOnLoad(Object target) { Runtime.DontDestroyOnLoad(target); }

@@ -534,10 +534,8 @@ namespace UnityEngine
         }
 
         /// <summary>Instantiate: clones a hierarchy, copies serialized (public) fields with references into it remapped, then wakes it.</summary>
-        internal static Object Clone(Object original, Transform parent)
+        internal static GameObject Clone(GameObject source, Transform parent)
         {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null) return (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<KeyValuePair<Component, Component>>();
             holdAwake++;
@@ -549,7 +547,7 @@ namespace UnityEngine
             }
             finally { holdAwake--; }
             if (holdAwake == 0 && !copy.isAsset) ReleaseAwake();
-            return original is GameObject ? copy : (Object)map[original];
+            return copy;
         }
 
         static GameObject CopyObject(GameObject source, Transform parent, bool isRoot, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
