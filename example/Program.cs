@@ -1,5 +1,6 @@
 // The host: plays Unity's part for the game's scripts. It registers the scenes and levels, loads
-// Main, then reads commands from standard input, one a line, until the input ends or `quit`.
+// Main, runs its first frame, then reads commands from standard input, one a line, until the input
+// ends or `quit`.
 // Every command that acts is followed by one frame (0.02 s), so that what it starts is seen.
 using System;
 using System.Globalization;
@@ -13,6 +14,7 @@ public static class Program
     {
         Game.Register();
         Host.LoadScene("Main");
+        Host.Frame();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -75,6 +77,20 @@ public static class Program
                     PlayerPrefs.SetInt(words[1], int.Parse(words[2], CultureInfo.InvariantCulture));
                 }
                 Console.WriteLine(words[1] + " = " + (PlayerPrefs.HasKey(words[1]) ? Prefs(words[1]) : "(none)"));
+                break;
+            case "type":
+                GameObject field = Find(words, 1);
+                Text typed = field != null ? field.GetComponent<Text>() : null;
+                if (typed != null)
+                {
+                    string[] parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+                    typed.text = parts.Length > 2 ? parts[2].Trim() : "";
+                    Host.Frame();
+                }
+                else if (field != null)
+                {
+                    Console.WriteLine("no Text on " + words[1]);
+                }
                 break;
             case "show":
                 GameObject root = words.Length > 1 ? Find(words, 1) : null;
