@@ -68,7 +68,7 @@ public static class Levels
     /// on the way left; then it walks into the exit behind the start. (An arrow turns gravity
     /// cleanly only when no floor touches the player's sides across the new gravity, since the
     /// player's ground probes start just outside its collider.) A cage on the ground holds a box
-    /// and a hacksaw that the box stops once gravity turns right.</summary>
+    /// and a hacksaw that runs left towards it and stops at it, the end of its track.</summary>
     static void BuildGravity(Transform root, Transform floors)
     {
         Floor(floors, -17, -5, 34, 1);
@@ -85,7 +85,7 @@ public static class Levels
         Marker(root, "playerPos", -5, -4);
         Marker(root, "VictoryKeyPos", -8, -4);
         Marker(root, "RedBoxPos", 3, -4);
-        Marker(root, "HackSawPos1", 5, -2);
+        Marker(root, "HackSawPos1", 6, -4);
     }
 
     /// <summary>Yellow, gray and blue keys each open the door after them; a portal takes the
@@ -163,7 +163,7 @@ public static class Levels
     /// hacksaw above the start come down on the player (about 8 s after the level opens), and
     /// the laser from the ceiling on the way to the exit rests for 2 s and shoots for 2 s in
     /// turn (on from about 3 s to 5 s, 7 s to 9 s, ...): walking right from 4 s passes it at
-    /// 6 s, from 2.5 s meets it at 4.5 s. Two moving floors run above.</summary>
+    /// 6 s, from 2.5 s meets it at 4.5 s. Two moving floors run above, the first turned over.</summary>
     static void BuildHazards(Transform root, Transform floors)
     {
         Floor(floors, -17, -5, 34, 1);
@@ -176,7 +176,9 @@ public static class Levels
         Marker(root, "VictoryKeyPos", 11, -4);
         GameObject moving = Node("MovingFloors", root, 0, 0);
         moving.AddComponent<MovingFloorControl>().movingFloorList = new List<Transform>();
-        Floor(moving.transform, -11, 2, 3, 1).tag = "MovingFloor";
+        GameObject turned = Floor(moving.transform, -11, 2, 3, 1);
+        turned.tag = "MovingFloor";
+        turned.transform.localEulerAngles = new Vector3(0, 0, 180);
         Floor(moving.transform, 10, 1, 2, 1).tag = "MovingFloor";
     }
 
@@ -253,8 +255,8 @@ public static class Levels
 
         manager.LaserShootTimeStr = Strings(Green, "1,", Hazards, "2,");
         manager.LaserLastTimeStr = Strings(Green, "1,", Hazards, "2,");
-        manager.HacksawInitDirectionStr = Strings(Gravity, "3,", Hazards, "1,");
-        manager.HacksawMoveRangesStr = Strings(Gravity, "3,", Hazards, "7,");
+        manager.HacksawInitDirectionStr = Strings(Gravity, "2,", Hazards, "1,");
+        manager.HacksawMoveRangesStr = Strings(Gravity, "2.68,", Hazards, "7,");
         manager.HacksawMoveSpeedsStr = Strings(Gravity, "3,", Hazards, "1,");
         manager.MovingFloorInitDirectionStr = Strings(Hazards, "3,0,");
         manager.MovingFloorMoveRangesStr = Strings(Hazards, "3,2,");
@@ -262,7 +264,7 @@ public static class Levels
     }
 
     /// <summary>101 entries (index = level): the list of each given layout for its levels, else "".
-    /// Whole numbers only, since the scripts parse them in the current culture.</summary>
+    /// Decimals are written with a dot.</summary>
     static string[] Strings(params object[] layoutsAndLists)
     {
         string[] values = new string[101];

@@ -64,7 +64,7 @@ public class AdsManager
 	}
 
 	/// <summary>
-	/// Compares only the Seconds component of the span since StartBannerTime against 5. Once
+	/// Shows the banner once more than 5 seconds have passed since StartBannerTime. Once
 	/// bannerActive is set, later calls do nothing.
 	/// </summary>
 	public void BannerActiveCheck(BannerAlign by)
@@ -76,7 +76,7 @@ public class AdsManager
 		if (!this.bannerActive)
 		{
 			TimeSpan timeSpan = DateTime.Now.Subtract(this.bannerStartTime);
-			if (timeSpan.Seconds > 5)
+			if (timeSpan.TotalSeconds > 5)
 			{
 				this.bannerActive = true;
 				this.ShowADBanner(by);

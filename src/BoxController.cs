@@ -205,9 +205,9 @@ public class BoxController : MonoBehaviour
             // The angular speed moves between near 0 and its starting value at 33 degrees per
             // second per second, so the swing slows and speeds up like a pendulum.
             anglespeed += Time.deltaTime * speedSign * 33;
-            // The integer cast gives a window of 0 to 2 wide, so a frame with a large deltaTime
-            // can step past it.
-            if (((int)anglespeed >= 0 && (int)anglespeed <= 2))
+            // The ends are open, so a frame with a large deltaTime that steps past 0 or past the
+            // starting value still turns the speed back.
+            if ((int)anglespeed <= 2)
             {
                 speedSign = 1;
                 // At the slowest point the swing direction flips according to the side of the
@@ -221,7 +221,7 @@ public class BoxController : MonoBehaviour
                     angleSign = -1;
                 }
             }
-            else if (((int)anglespeed <= _anglespeed && (int)anglespeed >= _anglespeed - 5))
+            else if ((int)anglespeed >= _anglespeed - 5)
             {
                 speedSign = -1;
             }

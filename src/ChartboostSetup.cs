@@ -52,7 +52,8 @@ public class ChartboostSetup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Completion hides loading and marks chartComplete; the reward callback runs on close.
+	/// Completion hides loading and marks chartComplete; the reward callback runs on close, and
+	/// only after a completion.
 	/// </summary>
 	private void didCompleteRewardedVideo(CBLocation location, int reward)
 	{
@@ -76,9 +77,14 @@ public class ChartboostSetup : MonoBehaviour
 	private void didCloseRewardedVideo(CBLocation location)
 	{
 		UnityEngine.Debug.Log("chartboost:didCloseRewardedVideo: " + location);
-		// Re-caches before the reward callback so the next video loads meanwhile.
+		// Re-caches before the reward callback so the next video loads meanwhile. Only a video
+		// watched to the end rewards.
 		Chartboost.cacheRewardedVideo(CBLocation.HomeScreen);
-		VideoAD.instance.RewardedVideoCallback();
+		if (this.chartComplete)
+		{
+			this.chartComplete = false;
+			VideoAD.instance.RewardedVideoCallback();
+		}
 	}
 
 	private void didClickRewardedVideo(CBLocation location)

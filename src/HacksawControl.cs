@@ -126,9 +126,9 @@ public class HacksawControl : MonoBehaviour
             {
                 if (hit[0].collider.tag == "box")
                 {
-                    if (targetRightPos - range < transform.localPosition.x)
+                    if (targetLeftPos - range < transform.localPosition.x)
                     {
-                        if (transform.localPosition.x < targetRightPos + range)
+                        if (transform.localPosition.x < targetLeftPos + range)
                         {
                             stopMoving = true;
                         }
@@ -141,9 +141,9 @@ public class HacksawControl : MonoBehaviour
             {
                 if (hit[1].collider.tag == "box")
                 {
-                    if (targetLeftPos - range < transform.localPosition.x)
+                    if (targetRightPos - range < transform.localPosition.x)
                     {
-                        if (transform.localPosition.x < targetLeftPos + range)
+                        if (transform.localPosition.x < targetRightPos + range)
                         {
                             stopMoving = true;
                         }

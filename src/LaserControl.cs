@@ -18,7 +18,7 @@ public class LaserControl : MonoBehaviour
     private float shootpoint;
     private Vector3 direction;
     private RaycastHit2D hitsStorage;
-    private float pi = 3.14f;
+    private float pi = Mathf.PI;
     public Transform lastColliderTrans;
     private Transform parent;
     /// <summary>
@@ -38,8 +38,7 @@ public class LaserControl : MonoBehaviour
 
     public Vector3 GetLaserDirection(float angle)
     {
-        // The angle is in degrees converted with pi as 3.14, a little less than the true value, so
-        // the beam direction is slightly off the parent's rotation.
+        // The angle is in degrees, converted to radians for the beam direction.
         return new Vector3(Mathf.Cos(pi * angle/180),Mathf.Sin(pi * angle/180));
     }
 

@@ -177,7 +177,7 @@ public class LevelBtnScrollRect : MonoBehaviour,IBeginDragHandler,IEndDragHandle
                 // even list.
                 if (PlayerPrefs.GetInt("LastChoseLevelCount") % 10 == 0)
                 {
-                    targetPlayerUIPos = new Vector3(levelitem2List[4].position.x, playeruiPosY, levelitem1List[i].position.z);
+                    targetPlayerUIPos = new Vector3(levelitem2List[4].position.x, playeruiPosY, levelitem2List[4].position.z);
                 }
 
                 levelitem2List[i].GetChild(0).GetComponent<Button>().onClick.AddListener(delegate

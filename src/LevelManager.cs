@@ -278,9 +278,9 @@ public class LevelManager : MonoBehaviour
             // The unused buffer slots stay '\0', so "1.5" becomes "1.5\0\0" before float.Parse;
             // the input must be such that the parse accepts it.
             string _str = new string(_templevelcolor);
-            // float.Parse uses the current culture, so the decimal separator it expects depends on
-            // the device locale.
-            floatlist.Add(float.Parse(_str));
+            // The level data writes decimals with a dot, so they parse the same in every device
+            // locale.
+            floatlist.Add(float.Parse(_str, System.Globalization.CultureInfo.InvariantCulture));
         }
         return floatlist;
     }

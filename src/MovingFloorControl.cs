@@ -104,8 +104,8 @@ public class MovingFloorControl : MonoBehaviour
         for (int i = 0; i < movingFloorList.Count; i++)
         {
             // Uses fixedDeltaTime, so the step stays the same whatever the frame rate; Update
-            // changes the direction between steps.
-            movingFloorList[i].Translate(direction[i] * Time.fixedDeltaTime * moveSpeed[i]);
+            // changes the direction between steps. The step is in world space, as the limits are.
+            movingFloorList[i].Translate(direction[i] * Time.fixedDeltaTime * moveSpeed[i], Space.World);
         }
     }
 

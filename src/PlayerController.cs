@@ -51,6 +51,8 @@ public class PlayerController : MonoBehaviour
     public bool isNextToFloor;
     public bool isFalling;
     public bool isClickJump;
+    // Set in Update, where key presses are seen each frame, and read by the next physics step.
+    private bool isJumpKeyDown;
 
 
     float range = .492f;
@@ -184,6 +186,11 @@ public class PlayerController : MonoBehaviour
         {
             rigid2d.velocity = Vector2.zero;
             isClickJump = false;
+        }
+
+        if (Input.GetKeyDown(JumpCode))
+        {
+            isJumpKeyDown = true;
         }
 
     }
@@ -396,11 +403,12 @@ public class PlayerController : MonoBehaviour
             
         }
 
-        if (Input.GetKeyDown(JumpCode) &&  !isJumping && isGround)
+        if (isJumpKeyDown &&  !isJumping && isGround)
         {
            isJumping = true;
             rigid2d.AddForce(new Vector2(horizontalJump ,verticalJump) * jumpForce);
         }
+        isJumpKeyDown = false;
 
         // Wraps only when moving outward, and lands 0.02 inside the opposite edge so the next step
         // does not wrap back.

@@ -320,11 +320,11 @@ public class VideoAD : CommonUI {
         randAD = UnityEngine.Random.Range (0, val_add);
         UnityEngine.Debug.LogFormat ("--video rand ad = {0} val_add = {1}", randAD, val_add);
 
-        // The first slot whose cumulative weight is at least the draw wins. Because of <=, a draw
-        // of exactly 50 goes to the first ready network, not the second.
+        // The first slot whose cumulative weight is above the draw wins, so a draw of exactly 50
+        // goes to the second ready network.
         for (index = 0; index < ready_num; index ++) {
                 
-            if (randAD <= randArray[index] && readyArray[index] < video_num) {
+            if (randAD < randArray[index] && readyArray[index] < video_num) {
                 
                 UnityEngine.Debug.LogFormat ("--video gen ad type = {0}", ((AdVideoType)readyArray[index]));
                 return (AdVideoType)readyArray[index];

@@ -4,6 +4,7 @@
 // hazards), 101 the ending.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -87,6 +88,8 @@ public class LevelTests : Play
     [Fact]
     public void Job6EnteringALevelPlacesItsToolsAndDressesIt()
     {
+        // A locale that writes decimals with a comma reads the level data's 2.68 alike.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Enter(2);
         Assert.Equal(2, Pref("LastChoseLevelCount"));
         Assert.Equal(1, Pref("FailedCountForEachLevel2"));
@@ -94,8 +97,8 @@ public class LevelTests : Play
         Assert.Equal("box", Find("RedBox").tag);
         HacksawControl saw = Find("HackSaw1").GetComponent<HacksawControl>();
         Assert.Equal(3f, saw.moveSpeed);
-        Assert.Equal(3f, saw.moveRange);
-        Assert.InRange(saw.transform.position.x, At("HackSawPos1").x, At("HackSawPos1").x + 3.1f);
+        Assert.Equal(2.68f, saw.moveRange);
+        Assert.InRange(saw.transform.position.x, At("HackSawPos1").x - 2.7f, At("HackSawPos1").x);
         GameObject up = Find("GravityUp");
         Assert.Null(up.GetComponent<BoxCollider2D>());
         Assert.True(up.GetComponent<PolygonCollider2D>().isTrigger);
@@ -230,15 +233,21 @@ public class LevelTests : Play
         Enter(6);
         Transform beam = Find("LaserBeam").transform;
         var lengths = new HashSet<float>();
-        float floorX = At("MovingFloors").x + Find("MovingFloors").transform.GetChild(0).position.x;
+        MovingFloorControl moving = Find("MovingFloors").GetComponent<MovingFloorControl>();
+        Transform turned = moving.transform.GetChild(0);
+        float lowest = turned.position.x, highest = lowest;
         for (int i = 0; i < 150; i++)
         {
             Host.Frame();
             lengths.Add((float)Math.Round(beam.localScale.y));
+            lowest = Math.Min(lowest, turned.position.x);
+            highest = Math.Max(highest, turned.position.x);
         }
         Assert.Contains(0f, lengths);
         Assert.Contains(9f, lengths);
-        Assert.NotEqual(floorX, Find("MovingFloors").transform.GetChild(0).position.x);
+        // The floor turned over turns at its limits as the others do.
+        Assert.InRange(lowest, moving.targetLeftPos[0] - 0.1f, highest - 2);
+        Assert.InRange(highest, lowest + 2, moving.targetRightPos[0] + 0.1f);
         // Standing still, the hacksaw above the start comes down at about 8 s; each try reloads
         // the level (at 1 s) and counts one more.
         WaitUntil(() => Pref("FailedCountForEachLevel6") == 2);
@@ -248,13 +257,13 @@ public class LevelTests : Play
         HoldUntil("rightButton", () => Pref("FailedCountForEachLevel6") == 4);
         Assert.Equal(0, Pref("PassedLevel7"));
 
-        // Level 2: the box falling right pushes the hacksaw to the end of its range, where it stays.
+        // Level 2: the hacksaw runs left to the box at the end of its track and stays there.
         Wait(4);
         EnterInGame(2);
         HacksawControl saw = Find("HackSaw1").GetComponent<HacksawControl>();
-        HoldUntil("rightButton", () => saw.stopMoving);
+        WaitUntil(() => saw.stopMoving);
         Wait(1);
-        Assert.InRange(saw.transform.position.x, 9.1f, 9.4f);
+        Assert.InRange(saw.transform.position.x, 4.98f, 5.25f);
         Assert.Empty(Host.Errors);
     }
 

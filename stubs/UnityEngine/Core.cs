@@ -8,6 +8,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum Space
+    {
+        World,
+        Self
+    }
+
     public class Object
     {
         string objectName = string.Empty;
@@ -220,6 +226,12 @@ namespace UnityEngine
         public void Translate(Vector3 translation)
         {
             position = position + Rotate(translation, WorldAngle());
+        }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            if (relativeTo == Space.World) position = position + translation;
+            else Translate(translation);
         }
 
         public void Rotate(Vector3 eulers)

@@ -96,6 +96,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float PI = (float)Math.PI;
         public const float Deg2Rad = (float)(Math.PI / 180.0);
 
         public static float Abs(float f) { return Math.Abs(f); }
