@@ -43,7 +43,7 @@ public class AdsManager
 			if (AdsManager.adsInstance == null)
 			{
 				AdsManager.adsInstance = new AdsManager();
-				Common instance = Common.instance;
+				_ = Common.instance;
 			}
 			return AdsManager.adsInstance;
 		}
@@ -90,23 +90,15 @@ public class AdsManager
 	/// </summary>
 	public bool IsInterADEnable()
 	{
-		int num = UnityEngine.Random.Range(0, 10000);
-		this.interLog = "c-" + num + ":" + this.R_inter;
-		if ((float)num <= this.R_inter)
+		int rand = UnityEngine.Random.Range(0, 10000);
+		this.interLog = "c-" + rand + ":" + this.R_inter;
+		if (rand <= this.R_inter)
 		{
-			UnityEngine.Debug.LogFormat("show inter rand {0},R_inter {1}", new object[]
-			{
-				num,
-				this.R_inter
-			});
+			UnityEngine.Debug.LogFormat("show inter rand {0},R_inter {1}", rand, this.R_inter);
 			this.ResetInterADCnt();
 			return true;
 		}
-		UnityEngine.Debug.LogFormat("not show inter rand {0},R_inter {1}", new object[]
-		{
-			num,
-			this.R_inter
-		});
+		UnityEngine.Debug.LogFormat("not show inter rand {0},R_inter {1}", rand, this.R_inter);
 		return false;
 	}
 
@@ -121,22 +113,14 @@ public class AdsManager
 	/// </summary>
 	public bool IsVideoADEnable()
 	{
-		int num = UnityEngine.Random.Range(0, 10000);
-		if (num <= this.R_video)
+		int rand = UnityEngine.Random.Range(0, 10000);
+		if (rand <= this.R_video)
 		{
-			UnityEngine.Debug.LogFormat("show video rand {0},R_inter {1}", new object[]
-			{
-				num,
-				this.R_video
-			});
+			UnityEngine.Debug.LogFormat("show video rand {0},R_inter {1}", rand, this.R_video);
 			this.ResetVideoADCnt();
 			return true;
 		}
-		UnityEngine.Debug.LogFormat("not show video rand {0},R_inter {1}", new object[]
-		{
-			num,
-			this.R_video
-		});
+		UnityEngine.Debug.LogFormat("not show video rand {0},R_inter {1}", rand, this.R_video);
 		return false;
 	}
 
@@ -154,32 +138,25 @@ public class AdsManager
 	/// </summary>
 	private AdBannerType GenBannerCN()
 	{
-		int ad_BANNER_NUM = 2;
-		int[] array = new int[ad_BANNER_NUM];
-		int num = 0;
+		int banner_num = (int)AdBannerType.AD_BANNER_NUM;
+		int[] randArray = new int[banner_num];
+		int val_add = 0;
 		if (AdBridge.instance.isIphoneXDevice())
 		{
 			this.banner_dist_cn[0] = 0;
 		}
-		for (int i = 0; i < ad_BANNER_NUM; i++)
+		for (int i = 0; i < banner_num; i++)
 		{
-			num += this.banner_dist_cn[i];
-			array[i] = num;
+			val_add += this.banner_dist_cn[i];
+			randArray[i] = val_add;
 		}
-		int num2 = UnityEngine.Random.Range(0, num);
-		UnityEngine.Debug.LogFormat("banner rand ad = {0} val_add = {1}", new object[]
+		int randAD = UnityEngine.Random.Range(0, val_add);
+		UnityEngine.Debug.LogFormat("banner rand ad = {0} val_add = {1}", randAD, val_add);
+		for (int j = 0; j < banner_num; j++)
 		{
-			num2,
-			num
-		});
-		for (int j = 0; j < ad_BANNER_NUM; j++)
-		{
-			if (num2 < array[j])
+			if (randAD < randArray[j])
 			{
-				UnityEngine.Debug.LogFormat("banner gen ad type = {0}", new object[]
-				{
-					(AdBannerType)j
-				});
+				UnityEngine.Debug.LogFormat("banner gen ad type = {0}", (AdBannerType)j);
 				return (AdBannerType)j;
 			}
 		}
@@ -198,16 +175,13 @@ public class AdsManager
 			return AdBridge.instance._gdtInterReady();
 		case AdInterType.AD_INTER_ADMOB:
 		{
-			bool flag = Admob.instance.IsInsterstitialReady();
-			UnityEngine.Debug.LogFormat("--admob inter real status {0}", new object[]
-			{
-				flag
-			});
-			if (!flag)
+			bool ready = Admob.instance.IsInsterstitialReady();
+			UnityEngine.Debug.LogFormat("--admob inter real status {0}", ready);
+			if (!ready)
 			{
 				Admob.instance.LoadInterstitial();
 			}
-			return flag;
+			return ready;
 		}
 		case AdInterType.AD_INTER_CHARTBOOST:
 			return AdBridge.instance.ChartboostInterReady();
@@ -236,22 +210,22 @@ public class AdsManager
 	/// </summary>
 	private AdInterType GenInter(GenInterType genType)
 	{
-		int ad_INTER_NUM = 7;
-		int[] array = new int[ad_INTER_NUM];
-		int num = 0;
-		int[] array2 = new int[ad_INTER_NUM];
-		int num2 = 0;
-		int[] array3;
+		int inter_num = (int)AdInterType.AD_INTER_NUM;
+		int[] randArray = new int[inter_num];
+		int val_add = 0;
+		int[] readyArray = new int[inter_num];
+		int ready_num = 0;
+		int[] inter_dist;
 		switch (genType)
 		{
 		case GenInterType.GEN_IOS_CN:
-			array3 = this.inter_dist_cn;
+			inter_dist = this.inter_dist_cn;
 			break;
 		case GenInterType.GEN_IOS_EN:
-			array3 = this.inter_dist_en;
+			inter_dist = this.inter_dist_en;
 			break;
 		case GenInterType.GEN_ANDROID:
-			array3 = this.inter_dist_android;
+			inter_dist = this.inter_dist_android;
 			break;
 		default:
 			return AdInterType.AD_INTER_NONE;
@@ -259,51 +233,35 @@ public class AdsManager
 		// Holds one character per network in enum order, '1' for ready. InterLog reads it back.
 		this.inter_ready_log = string.Empty;
 		// AdInterType values 0..6 index the weight tables directly. Adding a network means growing
-		// ad_INTER_NUM, all three tables and IsInterReady together.
-		for (int i = 0; i < ad_INTER_NUM; i++)
+		// AD_INTER_NUM, all three tables and InterReady together.
+		for (int i = 0; i < inter_num; i++)
 		{
 			if (this.InterReady((AdInterType)i))
 			{
-				array2[num2++] = i;
+				readyArray[ready_num++] = i;
 				this.inter_ready_log += "1";
-				UnityEngine.Debug.LogFormat("inter {0} ready!", new object[]
-				{
-					(AdInterType)i
-				});
+				UnityEngine.Debug.LogFormat("inter {0} ready!", (AdInterType)i);
 			}
 			else
 			{
-				UnityEngine.Debug.LogFormat("inter {0} NOT ready!", new object[]
-				{
-					(AdInterType)i
-				});
+				UnityEngine.Debug.LogFormat("inter {0} NOT ready!", (AdInterType)i);
 				this.inter_ready_log += "0";
 			}
 		}
-		UnityEngine.Debug.LogFormat("ready count = {0}", new object[]
+		UnityEngine.Debug.LogFormat("ready count = {0}", ready_num);
+		for (int j = 0; j < ready_num; j++)
 		{
-			num2
-		});
-		for (int j = 0; j < num2; j++)
-		{
-			num += array3[array2[j]];
-			array[j] = num;
+			val_add += inter_dist[readyArray[j]];
+			randArray[j] = val_add;
 		}
-		int num3 = UnityEngine.Random.Range(0, num);
-		UnityEngine.Debug.LogFormat("inter rand ad = {0} val_add = {1}", new object[]
+		int randAD = UnityEngine.Random.Range(0, val_add);
+		UnityEngine.Debug.LogFormat("inter rand ad = {0} val_add = {1}", randAD, val_add);
+		for (int k = 0; k < ready_num; k++)
 		{
-			num3,
-			num
-		});
-		for (int k = 0; k < num2; k++)
-		{
-			if (num3 < array[k] && array2[k] < ad_INTER_NUM)
+			if (randAD < randArray[k] && readyArray[k] < inter_num)
 			{
-				UnityEngine.Debug.LogFormat("inter gen ad type = {0}", new object[]
-				{
-					(AdInterType)array2[k]
-				});
-				return (AdInterType)array2[k];
+				UnityEngine.Debug.LogFormat("inter gen ad type = {0}", (AdInterType)readyArray[k]);
+				return (AdInterType)readyArray[k];
 			}
 		}
 		return AdInterType.AD_INTER_NONE;
@@ -332,10 +290,7 @@ public class AdsManager
 		{
 			bannerY = -25;
 		}
-		UnityEngine.Debug.LogFormat("--screen width {0}", new object[]
-		{
-			Screen.width
-		});
+		UnityEngine.Debug.LogFormat("--screen width {0}", Screen.width);
 		Admob.instance.ShowBanner();
 	}
 
@@ -360,18 +315,17 @@ public class AdsManager
 			break;
 		case AdInterType.AD_INTER_ADMOB:
 		{
-			Admob instance = Admob.instance;
 			// Readiness is checked again here. If it has dropped, a reload is requested instead of
 			// a show.
 			if (this.InterReady(AdInterType.AD_INTER_ADMOB))
 			{
 				UnityEngine.Debug.Log("admob inter ready to show!");
-				instance.ShowInterstitial();
+				Admob.instance.ShowInterstitial();
 			}
 			else
 			{
 				UnityEngine.Debug.Log("admob inter ready to load!");
-				instance.LoadInterstitial();
+				Admob.instance.LoadInterstitial();
 			}
 			break;
 		}
@@ -416,8 +370,7 @@ public class AdsManager
 	/// </summary>
 	public bool IsInterReady()
 	{
-		int ad_INTER_NUM = 7;
-		for (int i = 0; i < ad_INTER_NUM; i++)
+		for (int i = 0; i < (int)AdInterType.AD_INTER_NUM; i++)
 		{
 			if (this.InterReady((AdInterType)i))
 			{

@@ -7,7 +7,7 @@ public class BannerShow : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		AdsManager instance = AdsManager.instance;
+		_ = AdsManager.instance;
 	}
 
 	private void Start()

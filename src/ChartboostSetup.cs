@@ -25,12 +25,12 @@ public class ChartboostSetup : MonoBehaviour
 		// Prefetches both HomeScreen ad kinds so they are cached before they are needed.
 		if (!Chartboost.hasRewardedVideo(CBLocation.HomeScreen))
 		{
-			UnityEngine.Debug.LogFormat("--chartboost video is NOT ready", new object[0]);
+			UnityEngine.Debug.Log("--chartboost video is NOT ready");
 			Chartboost.cacheRewardedVideo(CBLocation.HomeScreen);
 		}
 		if (!Chartboost.hasInterstitial(CBLocation.HomeScreen))
 		{
-			UnityEngine.Debug.LogFormat("--chartboost inter is NOT ready", new object[0]);
+			UnityEngine.Debug.Log("--chartboost inter is NOT ready");
 			Chartboost.cacheInterstitial(CBLocation.HomeScreen);
 		}
 	}

@@ -26,15 +26,11 @@ public class Common
 	/// </summary>
 	public int isChineseLanguge()
 	{
-		string text = string.Empty;
-		AndroidJavaClass androidJavaClass = new AndroidJavaClass("java/util/Locale");
-		AndroidJavaObject androidJavaObject = androidJavaClass.CallStatic<AndroidJavaObject>("getDefault", new object[0]);
-		AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("US");
-		text = androidJavaObject.Call<string>("getDisplayLanguage", new object[]
-		{
-			@static
-		});
-		if (text.Equals("Chinese"))
+		AndroidJavaClass localeClass = new AndroidJavaClass("java/util/Locale");
+		AndroidJavaObject defaultLocale = localeClass.CallStatic<AndroidJavaObject>("getDefault");
+		AndroidJavaObject usLocale = localeClass.GetStatic<AndroidJavaObject>("US");
+		string displayLanguage = defaultLocale.Call<string>("getDisplayLanguage", usLocale);
+		if (displayLanguage.Equals("Chinese"))
 		{
 			return 1;
 		}

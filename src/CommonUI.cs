@@ -54,13 +54,10 @@ public class CommonUI : MonoBehaviour
 	protected void Start()
 	{
 		// Logs the GameObject name of every Button found in the loaded scenes.
-		Button[] array = UnityEngine.Object.FindObjectsOfType(typeof(Button)) as Button[];
-		foreach (Button button in array)
+		Button[] buttons = UnityEngine.Object.FindObjectsOfType(typeof(Button)) as Button[];
+		foreach (Button button in buttons)
 		{
-			UnityEngine.Debug.LogFormat("{0}", new object[]
-			{
-				button.gameObject.name
-			});
+			UnityEngine.Debug.LogFormat("{0}", button.gameObject.name);
 		}
 	}
 

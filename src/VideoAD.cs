@@ -281,7 +281,7 @@ public class VideoAD : CommonUI {
 
     AdVideoType GenRewardVideo () {
 
-		const int video_num = 6;
+		const int video_num = (int)AdVideoType.AD_VIDEO_NUM;
 
         int randAD, val_add = 0;
         // Cumulative weights go here, one slot per ready network, each 50 above the last; only the
