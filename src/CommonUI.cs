@@ -23,7 +23,7 @@ public class CommonUI : MonoBehaviour
 		{
 			if (this.loadImage != null)
 			{
-				this.loadImage.fillAmount = (float)value / 100f;
+				this.loadImage.fillAmount = value / 100f;
 			}
 		}
 	}

@@ -132,7 +132,7 @@ public class LevelManager : MonoBehaviour
         {
             _curlevel = Resources.Load("Prefabs/level/level" + _level, typeof(GameObject)) as GameObject;
         }
-        curlevel = GameObject.Instantiate(_curlevel) as GameObject;
+        curlevel = GameObject.Instantiate(_curlevel);
         curlevel.transform.SetParent(this.transform);
         curlevel.transform.localPosition = Vector3.zero;
 
@@ -377,7 +377,7 @@ public class LevelManager : MonoBehaviour
         string tempstr = toolname + "Pos" + num;
         if (GameObject.Find(tempstr) != null)
         {
-            tool = GameObject.Instantiate(prefab) as GameObject;
+            tool = GameObject.Instantiate(prefab);
             // Tools are parented to child index 1 of this object, so that child must exist;
             // localPosition is copied from the marker, so the marker and the tool's parent must
             // share the same space for it to line up.
@@ -400,7 +400,7 @@ public class LevelManager : MonoBehaviour
         GameObject tool = null;
         if (GameObject.Find(toolname + "Pos") != null)
         {
-            tool = GameObject.Instantiate(prefab) as GameObject;
+            tool = GameObject.Instantiate(prefab);
             tool.transform.SetParent(this.transform.GetChild(1).transform);
             tool.transform.localPosition = GameObject.Find(toolname + "Pos").transform.localPosition;
             tool.name = toolname;

@@ -122,11 +122,11 @@ public class PlayerController : MonoBehaviour
         if(LevelManager.instance.boxCount > 0)
         {
 
-            instantX = 1.28f + (float)BoarderPosX;
+            instantX = 1.28f + BoarderPosX;
         }
         else
         {
-            instantX = (float)BoarderPosX;
+            instantX = BoarderPosX;
         }
     }
 
@@ -256,8 +256,8 @@ public class PlayerController : MonoBehaviour
 
                 hit2D[i] = Physics2D.Raycast(curPos + Vector2.right * range - Vector2.right * range * 2 / 16 * i, dir, 0.52f, 1 << LayerMask.NameToLayer("Down"));
 
-                Debug.DrawLine((Vector3)(curPos + Vector2.right * range - Vector2.right * range * 2 / 16 * i),
-                                (Vector3)(curPos + Vector2.right * range - Vector2.right * range * 2 / 16 * i - new Vector2(0, .52f)));
+                Debug.DrawLine(curPos + Vector2.right * range - Vector2.right * range * 2 / 16 * i,
+                                curPos + Vector2.right * range - Vector2.right * range * 2 / 16 * i - new Vector2(0, .52f));
 
             }
         }
@@ -268,8 +268,8 @@ public class PlayerController : MonoBehaviour
 
                 hit2D[i] = Physics2D.Raycast(curPos + Vector2.up * range - Vector2.up * range * 2 / 16 * i, dir, 0.52f, 1 << LayerMask.NameToLayer("Down"));
 
-                Debug.DrawLine((Vector3)(curPos + Vector2.right * range - Vector2.right * range * 2 / 16 * i),
-                                (Vector3)(curPos + Vector2.right * range - Vector2.right * range * 2 / 16 * i - new Vector2(0, .52f)));
+                Debug.DrawLine(curPos + Vector2.right * range - Vector2.right * range * 2 / 16 * i,
+                                curPos + Vector2.right * range - Vector2.right * range * 2 / 16 * i - new Vector2(0, .52f));
             }
         }
 

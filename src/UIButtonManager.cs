@@ -283,7 +283,7 @@ public class UIButtonManager : MonoBehaviour
             {
                 DG.Tweening.ShortcutExtensions.DOScale(mainobj.transform, 0.75f, 0.5f);
                 mainobj.GetComponent<Animator>().runtimeAnimatorController = null;
-                mainobj.GetComponent<Animator>().runtimeAnimatorController = (UnityEngine.RuntimeAnimatorController)animatorOverrideControllers[num];
+                mainobj.GetComponent<Animator>().runtimeAnimatorController = animatorOverrideControllers[num];
             });
         }).OnComplete(() =>
         {
