@@ -26,9 +26,9 @@ public class UIButtonManager : MonoBehaviour
     /// Fixed at 20 entries; Awake loads one clip and one override controller per slot, so this
     /// length and the 20 in the unlock loop must match.
     /// </summary>
-    public static UnityEngine.AnimationClip[] characterclips = new AnimationClip[20];
-    public static UnityEngine.AnimatorOverrideController[] animatorOverrideControllers = new AnimatorOverrideController[20];
-    public static UnityEngine.RuntimeAnimatorController[] giftAnimatorController = new RuntimeAnimatorController[2];
+    public static AnimationClip[] characterclips = new AnimationClip[20];
+    public static AnimatorOverrideController[] animatorOverrideControllers = new AnimatorOverrideController[20];
+    public static RuntimeAnimatorController[] giftAnimatorController = new RuntimeAnimatorController[2];
     public GameObject soundBtns;
     public GameObject soundManager;
     public RuntimeAnimatorController gameStartUIAnimControllers = new RuntimeAnimatorController();
@@ -228,7 +228,7 @@ public class UIButtonManager : MonoBehaviour
             LevelChoiceUI.SetActive(true);
             // The level button stays non-interactable until the 2-second fade finishes, which
             // blocks taps on a half-visible screen.
-            DG.Tweening.DOTween.To(() => { return LevelChoiceUI.transform.GetComponent<CanvasGroup>().alpha; }, x => { LevelChoiceUI.transform.GetComponent<CanvasGroup>().alpha = x; }, 1.0f, 2.0f).SetEase(Ease.Linear).OnComplete(() => { LevelChoiceUI.transform.GetChild(1).GetChild(0).GetComponent<Button>().interactable = true; });
+            DOTween.To(() => { return LevelChoiceUI.transform.GetComponent<CanvasGroup>().alpha; }, x => { LevelChoiceUI.transform.GetComponent<CanvasGroup>().alpha = x; }, 1.0f, 2.0f).SetEase(Ease.Linear).OnComplete(() => { LevelChoiceUI.transform.GetChild(1).GetChild(0).GetComponent<Button>().interactable = true; });
         }
     }
 
@@ -255,7 +255,7 @@ public class UIButtonManager : MonoBehaviour
         characterscrollrect.giftUI.transform.GetChild(1).gameObject.SetActive(false);
         // Cleanup runs after the 0.5 s shrink, so the gift UI stays active until the animation
         // ends.
-        DG.Tweening.ShortcutExtensions.DOScale(characterscrollrect.giftUI.transform, 0.0f, 0.5f).OnComplete(() =>
+        characterscrollrect.giftUI.transform.DOScale(0.0f, 0.5f).OnComplete(() =>
        {
            // Controller 0 is the gift's idle state; assigning null first forces a reload even when
            // the same controller is already set.
@@ -276,12 +276,12 @@ public class UIButtonManager : MonoBehaviour
     /// </summary>
     public static void MoveCharatcer(GameObject curobj, GameObject mainobj, int num)
     {
-        DG.Tweening.ShortcutExtensions.DOMove(curobj.transform, mainobj.transform.position, 1.0f).OnStart(() =>
+        curobj.transform.DOMove(mainobj.transform.position, 1.0f).OnStart(() =>
         {
-            DG.Tweening.ShortcutExtensions.DOScale(curobj.transform, 0.92f, 1.0f);
-            DG.Tweening.ShortcutExtensions.DOScale(mainobj.transform, 0.0f, 1.0f).OnComplete(() =>
+            curobj.transform.DOScale(0.92f, 1.0f);
+            mainobj.transform.DOScale(0.0f, 1.0f).OnComplete(() =>
             {
-                DG.Tweening.ShortcutExtensions.DOScale(mainobj.transform, 0.75f, 0.5f);
+                mainobj.transform.DOScale(0.75f, 0.5f);
                 mainobj.GetComponent<Animator>().runtimeAnimatorController = null;
                 mainobj.GetComponent<Animator>().runtimeAnimatorController = animatorOverrideControllers[num];
             });
@@ -297,7 +297,7 @@ public class UIButtonManager : MonoBehaviour
     /// </summary>
     public static void UseBtnInGiftUICallBack(CharacterBtnScrollRect characterscrollrect, GameObject[] _gifts, GameObject movingimage, Animator giftanimator, RuntimeAnimatorController[] giftanimatorcontrollers, GameObject openbtn, GameObject usebtn)
     {
-        DG.Tweening.ShortcutExtensions.DOScale(characterscrollrect.giftUI.transform, 0.0f, 0.5f).OnComplete(() =>
+        characterscrollrect.giftUI.transform.DOScale(0.0f, 0.5f).OnComplete(() =>
         {
             ReloadAnimatorController(0, true, giftanimator, giftanimatorcontrollers);
             characterscrollrect.curCharacterPic.transform.localScale = Vector3.zero;
@@ -336,7 +336,7 @@ public class UIButtonManager : MonoBehaviour
         characterscrollrect.curUnlockCharacter.transform.GetChild(2).gameObject.SetActive(true);
         characterscrollrect.lastChosenBtn = characterscrollrect.curUnlockCharacter.transform.GetChild(0).gameObject;
         // Button objects are named by their character number; a non-numeric name throws here.
-        characterscrollrect.lastChosenBtnNum = System.Int32.Parse(characterscrollrect.lastChosenBtn.name);
+        characterscrollrect.lastChosenBtnNum = int.Parse(characterscrollrect.lastChosenBtn.name);
         PlayerPrefs.SetInt("lastChosenCharacterNum", characterscrollrect.lastChosenBtnNum);
     }
 
@@ -424,13 +424,13 @@ public class UIButtonManager : MonoBehaviour
         openBtn.SetActive(false);
         UseBtn.SetActive(true);
         tempCancelBtn.SetActive(true);
-        DG.Tweening.DOTween.To(() => { return openBtn.transform.parent.GetComponent<CanvasGroup>().alpha; }, x => { openBtn.transform.parent.GetComponent<CanvasGroup>().alpha = x; }, 1.0f, 2.0f).SetEase(Ease.Linear).OnComplete(() => { UseBtn.GetComponent<Button>().interactable = true; tempCancelBtn.GetComponent<Button>().interactable = true; });
+        DOTween.To(() => { return openBtn.transform.parent.GetComponent<CanvasGroup>().alpha; }, x => { openBtn.transform.parent.GetComponent<CanvasGroup>().alpha = x; }, 1.0f, 2.0f).SetEase(Ease.Linear).OnComplete(() => { UseBtn.GetComponent<Button>().interactable = true; tempCancelBtn.GetComponent<Button>().interactable = true; });
     }
 
     IEnumerator EnlargePic(float time, GameObject obj)
     {
         yield return new WaitForSeconds(time);
-        DG.Tweening.ShortcutExtensions.DOScale(obj.transform, 1.0f, 1.0f);
+        obj.transform.DOScale(1.0f, 1.0f);
     }
 
     public static IEnumerator DisableObj(float time, GameObject obj)
@@ -469,7 +469,7 @@ public class UIButtonManager : MonoBehaviour
             characterbtnscrollrect.targetPagePos = characterbtnscrollrect.pageArray[characterbtnscrollrect.curPageIndex];
             characterbtnscrollrect.scrollRect.horizontalNormalizedPosition = characterbtnscrollrect.targetPagePos;
         }
-        DG.Tweening.DOTween.To(() => { return CharacterUI.transform.GetChild(1).GetComponent<CanvasGroup>().alpha; }, x => { CharacterUI.transform.GetChild(1).GetComponent<CanvasGroup>().alpha = x; }, 1.0f, 2.0f).SetEase(Ease.Linear);
+        DOTween.To(() => { return CharacterUI.transform.GetChild(1).GetComponent<CanvasGroup>().alpha; }, x => { CharacterUI.transform.GetChild(1).GetComponent<CanvasGroup>().alpha = x; }, 1.0f, 2.0f).SetEase(Ease.Linear);
     }
 
 
@@ -479,7 +479,7 @@ public class UIButtonManager : MonoBehaviour
         SettingUI.transform.GetComponent<CanvasGroup>().alpha = 0.0f;
         GameStartUI.SetActive(false);
         SettingUI.SetActive(true);
-        DG.Tweening.DOTween.To(() => { return SettingUI.GetComponent<CanvasGroup>().alpha; }, x => { SettingUI.GetComponent<CanvasGroup>().alpha = x; }, 1.0f, 2.0f).SetEase(Ease.Linear);
+        DOTween.To(() => { return SettingUI.GetComponent<CanvasGroup>().alpha; }, x => { SettingUI.GetComponent<CanvasGroup>().alpha = x; }, 1.0f, 2.0f).SetEase(Ease.Linear);
     }
     //返回按钮
     public void ClickBackBtnInLevelChoiceUI()
@@ -514,12 +514,12 @@ public class UIButtonManager : MonoBehaviour
             LevelBtnScrollRect.instance.curPageIndex = (PlayerPrefs.GetInt("LastChoseLevelCount") - 1) / 10;
             LevelBtnScrollRect.instance.targetPagePos = LevelBtnScrollRect.instance.pageArray[LevelBtnScrollRect.instance.curPageIndex];
             LevelBtnScrollRect.instance.scrollRect.horizontalNormalizedPosition = LevelBtnScrollRect.instance.targetPagePos;
-            DG.Tweening.ShortcutExtensions.DOMove(LevelBtnScrollRect.instance.playerUI.transform, LevelBtnScrollRect.instance.targetPlayerUIPos, 2.0f);
+            LevelBtnScrollRect.instance.playerUI.transform.DOMove(LevelBtnScrollRect.instance.targetPlayerUIPos, 2.0f);
         }
         LevelChoiceUI.transform.GetComponent<CanvasGroup>().alpha = 0.0f;
         GameStartUI.SetActive(false);
         LevelChoiceUI.SetActive(true);
-        DG.Tweening.DOTween.To(() => { return LevelChoiceUI.transform.GetComponent<CanvasGroup>().alpha; }, x => { LevelChoiceUI.transform.GetComponent<CanvasGroup>().alpha = x; }, 1.0f, 2.0f).SetEase(Ease.Linear).OnComplete(() => { LevelChoiceUI.transform.GetChild(1).GetChild(0).GetComponent<Button>().interactable = true; });
+        DOTween.To(() => { return LevelChoiceUI.transform.GetComponent<CanvasGroup>().alpha; }, x => { LevelChoiceUI.transform.GetComponent<CanvasGroup>().alpha = x; }, 1.0f, 2.0f).SetEase(Ease.Linear).OnComplete(() => { LevelChoiceUI.transform.GetChild(1).GetChild(0).GetComponent<Button>().interactable = true; });
     }
 
     /// <summary>
