@@ -45,8 +45,7 @@ public class BuildDate : MonoBehaviour
 
 	public static string ToString(string format = null)
 	{
-		DateTime dateTime = BuildDate.Date();
-		return dateTime.ToString(format);
+		return BuildDate.Date().ToString(format);
 	}
 
 	[Tooltip("Date/time format.")]

@@ -9,7 +9,6 @@ public class CharacterManager : MonoBehaviour
     public static Sprite GetSpriteSource(int num)
     {
         // Returns null when no sprite named with this number exists under Resources/Sprite/role.
-        Sprite sp = Resources.Load("Sprite/role/" + num, typeof(Sprite)) as Sprite;
-        return sp;
+        return Resources.Load("Sprite/role/" + num, typeof(Sprite)) as Sprite;
     }
 }

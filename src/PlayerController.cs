@@ -657,10 +657,7 @@ public class PlayerController : MonoBehaviour
             GameObject giftui = new GameObject("giftui");
             giftui.AddComponent<SpriteRenderer>();
             // Loaded from Resources, so the sprite must sit at this path under a Resources folder.
-            Sprite temp = Resources.Load("Sprite/Icon/GiftUI", typeof(Sprite)) as Sprite;
-
-
-            giftui.GetComponent<SpriteRenderer>().sprite = temp;
+            giftui.GetComponent<SpriteRenderer>().sprite = Resources.Load("Sprite/Icon/GiftUI", typeof(Sprite)) as Sprite;
             giftui.GetComponent<SpriteRenderer>().sortingLayerName = "UI";
             giftui.transform.SetParent(collision.transform.parent);
             giftui.transform.localScale = Vector3.one * 0.25f;
