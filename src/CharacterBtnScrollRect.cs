@@ -132,20 +132,20 @@ public class CharacterBtnScrollRect : MonoBehaviour
         MainCharacterPic.GetComponent<Animator>().runtimeAnimatorController = null;
         MainCharacterPic.GetComponent<Animator>().runtimeAnimatorController = UIButtonManager.animatorOverrideControllers[lastChosenBtnNum];
         child = this.GetComponentsInChildren<Transform>(true);
-        foreach (Transform i in child)
+        foreach (Transform item in child)
         {
-            if (i.tag == "CharacterItem")
+            if (item.tag == "CharacterItem")
             {
-                charactersList.Add(i);
+                charactersList.Add(item);
             }
-            if (i.tag == "CharacterItemBtn")
+            if (item.tag == "CharacterItemBtn")
             {
-                characterItemBtnList.Add(i);
+                characterItemBtnList.Add(item);
             }
 
-            if (i.tag == "LockGiftItemBtn")
+            if (item.tag == "LockGiftItemBtn")
             {
-                LockGiftItemBtnList.Add(i);
+                LockGiftItemBtnList.Add(item);
             }
         }
 
@@ -245,12 +245,12 @@ public class CharacterBtnScrollRect : MonoBehaviour
 
         scrollRect = this.GetComponent<ScrollRect>();
 
-        float ii = 0.0f;
+        float pagePos = 0.0f;
         for (int i = 0; i < pageArray.Length; i++)
         {
             // Three pages map to normalized positions 0, 0.5 and 1, so page i sits at i * 0.5.
-            pageArray[i] = ii;
-            ii = ii + 0.5f;
+            pageArray[i] = pagePos;
+            pagePos = pagePos + 0.5f;
         }
 
         //存储最后选中的角色的页数

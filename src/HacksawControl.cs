@@ -23,7 +23,7 @@ public class HacksawControl : MonoBehaviour
     /// <summary>
     /// Shared by every saw; it marks the scene change and reloads the game scene.
     /// </summary>
-    private static TweenCallback to = ()=> 
+    private static TweenCallback reloadLevel = ()=> 
     {
         LevelManager.instance.isChangedScene = true;
         SceneManager.LoadScene("GameOn");
@@ -214,7 +214,7 @@ public class HacksawControl : MonoBehaviour
             LevelManager.instance.StartBg.transform.localScale = new Vector3(10, 0, 1);
             // The start background opens from zero height over 1 second and then reloads the
             // level; isDead keeps this from happening more than once.
-            LevelManager.instance.StartBg.transform.DOScaleY(10, 1).OnComplete(to);
+            LevelManager.instance.StartBg.transform.DOScaleY(10, 1).OnComplete(reloadLevel);
             PlayerController.instance.isDead = true;
             LevelManager.instance.isGameStarted = false;
         }

@@ -25,12 +25,12 @@ public class LaserControl : MonoBehaviour
     /// Starts at 100 so the first hit always counts as a change.
     /// </summary>
     private float lastLaserDic = 100;
-    private static TweenCallback tq = delegate ()
+    private static TweenCallback reloadLevelOnTimedHit = delegate ()
     {
         LevelManager.instance.isChangedScene = true;
         SceneManager.LoadScene("GameOn");
     };
-    private static TweenCallback tr = delegate ()
+    private static TweenCallback reloadLevelOnHit = delegate ()
     {
         LevelManager.instance.isChangedScene = true;
         SceneManager.LoadScene("GameOn");
@@ -91,7 +91,7 @@ public class LaserControl : MonoBehaviour
                             LevelManager.instance.isGameStarted = false;
                             SoundManager.instance.DeadSource.Play();
                             LevelManager.instance.StartBg.transform.localScale = new Vector3(10, 0, 1);
-                            LevelManager.instance.StartBg.transform.DOScaleY(10, 1).OnComplete(tq);
+                            LevelManager.instance.StartBg.transform.DOScaleY(10, 1).OnComplete(reloadLevelOnTimedHit);
                         }
                     }
                 }
@@ -110,7 +110,7 @@ public class LaserControl : MonoBehaviour
                         LevelManager.instance.isGameStarted = false;
                         SoundManager.instance.DeadSource.Play();
                         LevelManager.instance.StartBg.transform.localScale = new Vector3(10, 0, 1);
-                        LevelManager.instance.StartBg.transform.DOScaleY(10, 1).OnComplete(tr);
+                        LevelManager.instance.StartBg.transform.DOScaleY(10, 1).OnComplete(reloadLevelOnHit);
                     }
                 }
             }

@@ -244,14 +244,14 @@ public class LevelManager : MonoBehaviour
         // characters, e.g. "12.5," fits and "123.45," does not.
         for (int i = 0; i < commacount; i++)
         {
-            char[] _templevelcolor = new char[5];
+            char[] _tempvalue = new char[5];
             if (j == 0)
             {
                 for (int k = 0; k < _chars.Length; k++)
                 {
                     if (_chars[k] != ',')
                     {
-                        _templevelcolor[k - j] = _chars[k];
+                        _tempvalue[k - j] = _chars[k];
                     }
                     else if (_chars[k] == ',')
                     {
@@ -266,7 +266,7 @@ public class LevelManager : MonoBehaviour
                 {
                     if (_chars[l] != ',')
                     {
-                        _templevelcolor[l - j - 1] = _chars[l];
+                        _tempvalue[l - j - 1] = _chars[l];
                     }
                     else if (_chars[l] == ',')
                     {
@@ -277,7 +277,7 @@ public class LevelManager : MonoBehaviour
             }
             // The unused buffer slots stay '\0', so "1.5" becomes "1.5\0\0" before float.Parse;
             // the input must be such that the parse accepts it.
-            string _str = new string(_templevelcolor);
+            string _str = new string(_tempvalue);
             // The level data writes decimals with a dot, so they parse the same in every device
             // locale.
             floatlist.Add(float.Parse(_str, System.Globalization.CultureInfo.InvariantCulture));
@@ -302,14 +302,14 @@ public class LevelManager : MonoBehaviour
         {
             // Same 5-char limit per field as GetMoveRangeOrSpeed; the values are meant for
             // GetinitDirection, which maps 0..3.
-            char[] _templevelcolor = new char[5];
+            char[] _tempvalue = new char[5];
             if (j == 0)
             {
                 for (int k = 0; k < _chars.Length; k++)
                 {
                     if (_chars[k] != ',')
                     {
-                        _templevelcolor[k - j] = _chars[k];
+                        _tempvalue[k - j] = _chars[k];
                     }
                     else if (_chars[k] == ',')
                     {
@@ -324,7 +324,7 @@ public class LevelManager : MonoBehaviour
                 {
                     if (_chars[l] != ',')
                     {
-                        _templevelcolor[l - j - 1] = _chars[l];
+                        _tempvalue[l - j - 1] = _chars[l];
                     }
                     else if (_chars[l] == ',')
                     {
@@ -333,7 +333,7 @@ public class LevelManager : MonoBehaviour
                     }
                 }
             }
-            string _str = new string(_templevelcolor);
+            string _str = new string(_tempvalue);
             intdirectionlist.Add(int.Parse(_str));
         }
         return intdirectionlist;

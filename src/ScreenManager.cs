@@ -15,7 +15,7 @@ public class ScreenManager : MonoBehaviour
         float height = 640f; //设计高度
         float nowWidth = 0f;
         float nowHeight = 0f;
-        float cc = 0f;
+        float narrowScale = 0f;
         nowWidth = Screen.width;
         nowHeight = Screen.height;
 
@@ -27,19 +27,20 @@ public class ScreenManager : MonoBehaviour
         float screenRatio = nowHeight / nowWidth;
         if (nowRatio < designRatio)
         {
-            cc = designRatio / nowRatio;
+            narrowScale = designRatio / nowRatio;
         }
         // Exact float comparison, so only sizes such as 1024×768, where height/width is exactly
-        // 0.75, count as iPad. cc is already nonzero then, so width matching is unchanged.
+        // 0.75, count as iPad. narrowScale is already nonzero then, so width matching is
+        // unchanged.
         if (screenRatio == 0.75f) {
 
             GlobalValue.isIPadScreen = true;
             print("------- GlobalValue.isIPadScreen  is :  " + GlobalValue.isIPadScreen);
-            cc = 1;
+            narrowScale = 1;
         }
 
         var scaler = GameObject.FindGameObjectWithTag("Canvas").transform.GetComponent<CanvasScaler>();
-        if (cc == 0)
+        if (narrowScale == 0)
         {
             scaler.matchWidthOrHeight = 1;
 
