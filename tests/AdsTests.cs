@@ -1,7 +1,7 @@
-// The ads, store and analytics jobs of shared/jobs.md (5, 14, 15, 16, 17), each played in the
-// Main scene along the job's own path, then the rules they rest on: the interstitial draw among
-// ready networks, the interstitial timing, the video failure path and the remove-ads flow. The
-// service stand-ins print what they are asked, so the tests read the console.
+// Ads, the store and analytics, each played in the Main scene along the player's own path, then the
+// rules they rest on: the interstitial draw among ready networks, the interstitial timing, the
+// video failure path and the remove-ads flow. The service stand-ins print what they are asked, so
+// the tests read the console.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,7 +63,7 @@ public class AdsTests : Play, IDisposable
     }
 
     [Fact]
-    public void Job5_RewardedVideoUnlocksTheGiftCharacter()
+    public void RewardedVideoUnlocksTheGiftCharacter()
     {
         PlayerPrefs.SetInt("IsShowedGiftUI10", 1);
         Load();
@@ -89,7 +89,7 @@ public class AdsTests : Play, IDisposable
     }
 
     [Fact]
-    public void Job14_FirstInterstitialShowsWhenLevel6Starts()
+    public void FirstInterstitialShowsWhenLevel6Starts()
     {
         PlayerPrefs.SetInt("PassedLevel6", 1);
         Load();
@@ -107,7 +107,7 @@ public class AdsTests : Play, IDisposable
     }
 
     [Fact]
-    public void Job15_RewardedVideoRunsTheRewardOnEveryNetwork()
+    public void RewardedVideoRunsTheRewardOnEveryNetwork()
     {
         Load();
         VideoAD video = VideoAD.instance;
@@ -131,7 +131,7 @@ public class AdsTests : Play, IDisposable
     }
 
     [Fact]
-    public void Job16_BannerShowsOnTheMenu()
+    public void BannerShowsOnTheMenu()
     {
         Load();
         Assert.Equal(1, Count(@"\[Admob\] banner shown"));
@@ -140,7 +140,7 @@ public class AdsTests : Play, IDisposable
     }
 
     [Fact]
-    public void Job17_UnpaidRemoveAdsHidesTheOverlayAfterItsWaitAndKeepsAds()
+    public void UnpaidRemoveAdsHidesTheOverlayAfterItsWaitAndKeepsAds()
     {
         Load();
         Click("SettingBtn");

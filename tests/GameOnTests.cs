@@ -1,5 +1,5 @@
-// The GameOn jobs of shared/jobs.md (2 in the pause menu, 3 and the scene side of 6, 13, 19 in
-// game), each played from the menu as the player does: StartBtn, then LevelBtn1.
+// The in-game menus (pause, sound, characters, level buttons, tip) and the screen fit in a level,
+// each played from the menu as the player does: StartBtn, then LevelBtn1.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

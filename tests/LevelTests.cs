@@ -1,7 +1,7 @@
-// The level jobs of shared/jobs.md (6 to 12), each played from the menu as the player does: the
-// level unlocked in the save, StartBtn, LevelBtnN, then the movement buttons and keys. The layouts
-// are example/Levels.cs: level N uses layout (N - 1) % 6 (walk, gravity, doors, red, green,
-// hazards), 101 the ending.
+// The levels and their tools, each played from the menu as the player does: the level unlocked in
+// the save, StartBtn, LevelBtnN, then the movement buttons and keys. The layouts are
+// example/Levels.cs: level N uses layout (N - 1) % 6 (walk, gravity, doors, red, green, hazards),
+// 101 the ending.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -86,7 +86,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void Job6EnteringALevelPlacesItsToolsAndDressesIt()
+    public void EnteringALevelPlacesItsToolsAndDressesIt()
     {
         // A locale that writes decimals with a comma reads the level data's 2.68 alike.
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
@@ -127,7 +127,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void Job7WalkStopJumpWrapAndPushABox()
+    public void WalkStopJumpWrapAndPushABox()
     {
         Enter(1);
         Vector3 start = At("player");
@@ -153,7 +153,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void Job8GravityArrowsTurnGravityThePlayerAndTheBox()
+    public void GravityArrowsTurnGravityThePlayerAndTheBox()
     {
         Enter(2);
         float boxY = At("RedBox").y;
@@ -189,7 +189,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void Job9KeysOpenDoorsAndThePortalCarriesThePlayerAndABox()
+    public void KeysOpenDoorsAndThePortalCarriesThePlayerAndABox()
     {
         Enter(3);
         Assert.True(At("RedBox").y > 2 && At("RedBox").x > 15, "the box fell into the lower door and came out of the upper one");
@@ -206,7 +206,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void Job10BoxesSwitchesScissorsAndBarriers()
+    public void BoxesSwitchesScissorsAndBarriers()
     {
         Enter(5);
         GameObject green = Find("GreenBox");
@@ -228,7 +228,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void Job11HazardsEndTheTryTimedLaserHacksawAndMovingFloors()
+    public void HazardsEndTheTryTimedLaserHacksawAndMovingFloors()
     {
         Enter(6);
         Transform beam = Find("LaserBeam").transform;
@@ -268,7 +268,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void Job12SmallKeysRevealTheExitAndAGiftLevelShowsTheGift()
+    public void SmallKeysRevealTheExitAndAGiftLevelShowsTheGift()
     {
         Enter(55);
         HoldUntil("rightButton", () => Find("player").GetComponent<PlayerController>().curVickeyCount == 1);
@@ -281,7 +281,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void RuleAfterEveryLevelPassedLevel100LeadsToTheEndingAndItsGiftKey()
+    public void AfterEveryLevelPassedLevel100LeadsToTheEndingAndItsGiftKey()
     {
         for (int i = 1; i < 100; i++)
         {
@@ -299,7 +299,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void RuleLevel100WithALevelLeftGoesBackToTheMenuAtThatLevel()
+    public void Level100WithALevelLeftGoesBackToTheMenuAtThatLevel()
     {
         for (int i = 1; i < 100; i++)
         {
@@ -314,7 +314,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void RuleAfterEightPassesTheCommentScreenShowsInsteadOfTheNextLevel()
+    public void AfterEightPassesTheCommentScreenShowsInsteadOfTheNextLevel()
     {
         PlayerPrefs.SetInt("ShowCommentUILevelPassCount", 7);
         Enter(3);

@@ -1,5 +1,5 @@
-// The menu jobs of shared/jobs.md (1, 2, 3, 4, 18, 19, 20, 21, 22), each played in the Main
-// scene along the job's own path.
+// The main menu's screens, sound, level and character choice, language, screen fit, music, build
+// date and loading screen, each played in the Main scene along the player's own path.
 using System;
 using System.Globalization;
 using UnityEngine;
