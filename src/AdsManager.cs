@@ -75,8 +75,7 @@ public class AdsManager
 		}
 		if (!this.bannerActive)
 		{
-			TimeSpan timeSpan = DateTime.Now.Subtract(this.bannerStartTime);
-			if (timeSpan.TotalSeconds > 5)
+			if (DateTime.Now.Subtract(this.bannerStartTime).TotalSeconds > AdsManager.WAIT_BANNER_TIME)
 			{
 				this.bannerActive = true;
 				this.ShowADBanner(by);
